@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using SelraBex.Shion.Agent;
+
+namespace SelraBex.Shion.Extencibility
+{
+    /// <summary>
+    /// Turns one typed slash command into an action on the active server and channel.
+    /// </summary>
+    public class Executer
+    {
+        public static void Execute(ExtencibilityManager em, string command)
+        {
+            string[] parse = command.Split(' ');
+            // The first character is skipped as the command prefix, so "/msg bob hi" gives "msg".
+            string cmdName = command.Substring(1).Split(' ')[0];
+
+            switch (cmdName)
+            {
+                // Substring(4) drops "/me " as a fixed width, so "/me waves" sends "waves".
+                case "me":
+                    ((IrcCommands)em.Clients[em.activeServer]).SendMessage(SendType.Action, em.activeChannel, command.Substring(4));
+                    return;
+
+                // The text starts after the name, the target and two separators: "/msg bob hi
+                // there" gives 4 + 3 + 2 = 9, leaving "hi there".
+                case "msg":
+                    ((IrcCommands)em.Clients[em.activeServer]).SendMessage(SendType.Message, parse[1],
+                        command.Substring(parse[0].Length + parse[1].Length + 2));
+                    return;
+
+                case "join":
+                    ((IrcCommands)em.Clients[em.activeServer]).RfcJoin(parse[1]);
+                    return;
+
+                case "raw":
+                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine(command.Substring(parse[0].Length + 1));
+                    return;
+
+                case "cycle":
+                    ((IrcCommands)em.Clients[em.activeServer]).RfcPart(em.activeChannel, "Boing!");
+                    ((IrcCommands)em.Clients[em.activeServer]).RfcJoin(em.activeChannel);
+                    return;
+
+                case "load":
+                    try
+                    {
+                        em.RegisterNewPlugin(command.Substring(parse[0].Length + 1));
+                    }
+                    catch (Exception ex)
+                    {
+                        // This one message is passed over without a dialog, and any other load
+                        // failure is shown.
+                        if (ex.Message != "could not invoke method")
+                        {
+                            MessageBox.Show(ex.ToString());
+                        }
+                    }
+                    return;
+
+                case "exe":
+                    try
+                    {
+                        Dictionary<string, string> variables = new Dictionary<string, string>();
+                        variables.Add("em.activeServer", em.activeServer);
+                        variables.Add("em.activeChannel", em.activeChannel);
+                        em.Aliases[parse[1]].Execute(parse, variables, em);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.ToString());
+                    }
+                    return;
+
+                // An unknown command goes to the server as a raw line with only its prefix
+                // removed.
+                default:
+                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine(command.Remove(0, 1));
+                    return;
+            }
+        }
+    }
+}
