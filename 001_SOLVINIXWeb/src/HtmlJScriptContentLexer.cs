@@ -77,6 +77,8 @@ namespace SOLVINIX.Web
             if (validLength < 2) cursor += validLength;
 
             content = GetContent(savedPosition);
+            // Steps over the closing "*/", so in "/*a*//*b*/" its '/' does not start a line comment.
+            if (validLength >= 2) cursor += 2;
 
             return true;
         }

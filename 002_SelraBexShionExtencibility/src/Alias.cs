@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using SelraBex.Shion.Agent;
 
 namespace SelraBex.Shion.Extencibility
 {
@@ -13,7 +14,11 @@ namespace SelraBex.Shion.Extencibility
 
 	public interface OnCommand
 	{
-		void Execute(string[] args, Dictionary<string, string> vars, ExtencibilityManager ex);
+		/// <summary>
+		/// Receives the message's words, its variables (server, channel, nick, message), the manager
+		/// and the line itself.
+		/// </summary>
+		void Execute(string[] args, Dictionary<string, string> vars, ExtencibilityManager ex, IrcEventArgs e);
 	}
 
 	public interface IPlugin

@@ -6,11 +6,11 @@ using SelraBex.Shion.Agent;
 namespace SelraBex.Shion.Extencibility
 {
     /// <summary>
-    /// Turns one typed slash command into an action on the active server and channel.
+    /// Turns one typed slash command into an action on the given server and the active channel.
     /// </summary>
     public class Executer
     {
-        public static void Execute(ExtencibilityManager em, string command)
+        public static void Execute(ExtencibilityManager em, string command, string server)
         {
             string[] parse = command.Split(' ');
             // The first character is skipped as the command prefix, so "/msg bob hi" gives "msg".
@@ -20,27 +20,27 @@ namespace SelraBex.Shion.Extencibility
             {
                 // Substring(4) drops "/me " as a fixed width, so "/me waves" sends "waves".
                 case "me":
-                    ((IrcCommands)em.Clients[em.activeServer]).SendMessage(SendType.Action, em.activeChannel, command.Substring(4));
+                    ((IrcCommands)em.Clients[server]).SendMessage(SendType.Action, em.activeChannel, command.Substring(4));
                     return;
 
                 // The text starts after the name, the target and two separators: "/msg bob hi
                 // there" gives 4 + 3 + 2 = 9, leaving "hi there".
                 case "msg":
-                    ((IrcCommands)em.Clients[em.activeServer]).SendMessage(SendType.Message, parse[1],
+                    ((IrcCommands)em.Clients[server]).SendMessage(SendType.Message, parse[1],
                         command.Substring(parse[0].Length + parse[1].Length + 2));
                     return;
 
                 case "join":
-                    ((IrcCommands)em.Clients[em.activeServer]).RfcJoin(parse[1]);
+                    ((IrcCommands)em.Clients[server]).RfcJoin(parse[1]);
                     return;
 
                 case "raw":
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine(command.Substring(parse[0].Length + 1));
+                    ((IrcConnection)em.Clients[server]).WriteLine(command.Substring(parse[0].Length + 1));
                     return;
 
                 case "cycle":
-                    ((IrcCommands)em.Clients[em.activeServer]).RfcPart(em.activeChannel, "Boing!");
-                    ((IrcCommands)em.Clients[em.activeServer]).RfcJoin(em.activeChannel);
+                    ((IrcCommands)em.Clients[server]).RfcPart(em.activeChannel, "Boing!");
+                    ((IrcCommands)em.Clients[server]).RfcJoin(em.activeChannel);
                     return;
 
                 case "load":
@@ -63,7 +63,7 @@ namespace SelraBex.Shion.Extencibility
                     try
                     {
                         Dictionary<string, string> variables = new Dictionary<string, string>();
-                        variables.Add("em.activeServer", em.activeServer);
+                        variables.Add("em.activeServer", server);
                         variables.Add("em.activeChannel", em.activeChannel);
                         em.Aliases[parse[1]].Execute(parse, variables, em);
                     }
@@ -76,7 +76,7 @@ namespace SelraBex.Shion.Extencibility
                 // An unknown command goes to the server as a raw line with only its prefix
                 // removed.
                 default:
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine(command.Remove(0, 1));
+                    ((IrcConnection)em.Clients[server]).WriteLine(command.Remove(0, 1));
                     return;
             }
         }
