@@ -143,6 +143,33 @@ namespace Shion.Tests
         }
 
         [Fact]
+        public void WhoIsMenuShowsTheSelectedNicksWhoIs()
+        {
+            using (IrcPeer peer = new IrcPeer())
+            using (Form1 form = Start(peer))
+            {
+                ExtencibilityManager em = Manager(form);
+                IrcPeer.LoadPlugin(em, "Shion.WhoIsMenu");
+                peer.Send(":irc 353 tester = #t :@tester bob");
+                Settle(peer);
+                em.NickListView.Items[1].Selected = true;
+                ToolStripMenuItem whois = em.NickMenu.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "WhoIs");
+                em.NickMenu.Show(em.NickListView, new System.Drawing.Point(5, 5));
+                whois.ShowDropDown();
+                Assert.Equal("WHOIS bob", peer.ReadLine());
+                peer.Send(":irc 311 tester bob b bobhost * :Bob B");
+                peer.Send(":irc 312 tester bob irc.example :Example server");
+                peer.Send(":irc 317 tester bob 42 1700000000 :seconds idle, signon time");
+                peer.Send(":irc 319 tester bob :@#t");
+                peer.Send(":irc 318 tester bob :End of WHOIS list");
+                Settle(peer);
+                Assert.Equal(new[] { "User: bob!b@bobhost (Bob B)", "Server: irc.example", "Idle: 42 seconds", "Channels: @#t" },
+                    whois.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+                Assert.DoesNotContain("Example server", Window(form, "127.0.0.1"));
+            }
+        }
+
+        [Fact]
         public void LineParserTurnsColoursIntoSpansAndEscapesMarkup()
         {
             Type parser = typeof(Form1).Assembly.GetType("SelraBex.Shion.LineParser");
