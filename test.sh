@@ -10,7 +10,7 @@ fi
 dotnet build Shion.sln -nologo -v q
 packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
 set +e
-MONO_IOMAP=all xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+MONO_IOMAP=all timeout 1200 xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
     tests/bin/Debug/Shion.Tests.dll -noshadow 2>&1 | tee /tmp/shion-tests.log
 status=${PIPESTATUS[0]}
 set -e

@@ -8,8 +8,11 @@ namespace SelraBex.Shion
     /// </summary>
     public class Config
     {
+        /// <summary>
+        /// Not named Server: Mono's PropertyGrid loses a category that holds a property of its own name.
+        /// </summary>
         [Category("Server"), Description("The IRC server to connect to.")]
-        public string Server { get; set; } = "127.0.0.1";
+        public string Host { get; set; } = "127.0.0.1";
 
         [Category("Server")]
         public int Port { get; set; } = 6667;

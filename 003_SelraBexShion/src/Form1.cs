@@ -35,7 +35,7 @@ namespace SelraBex.Shion
             if (File.Exists(ConfigFile))
                 using (FileStream file = File.OpenRead(ConfigFile))
                     config = (Config)new XmlSerializer(typeof(Config)).Deserialize(file);
-            server = config.Server;
+            server = config.Host;
 
             MenuStrip menu = new MenuStrip();
             ToolStripMenuItem tools = new ToolStripMenuItem("Tools");
