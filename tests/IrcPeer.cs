@@ -92,6 +92,8 @@ namespace Shion.Tests
             em.activeChannel = channel;
             em.NickMenu = new ContextMenuStrip();
             em.NickListView = new ListView();
+            // Mono's ListView reports its selection only once the control is created.
+            em.NickListView.CreateControl();
             foreach (string nick in selectedNicks)
                 em.NickListView.Items.Add(nick).Selected = true;
             return em;

@@ -27,7 +27,7 @@ namespace Shion.Tests
         /// Starts the real main window, with its config saved to point at the peer, and answers its
         /// login with the welcome; it joins #t.
         /// </summary>
-        public static Form1 Start(IrcPeer peer)
+        internal static Form1 Start(IrcPeer peer)
         {
             string folder = Path.Combine(Path.GetTempPath(), "shion-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -50,7 +50,7 @@ namespace Shion.Tests
             return form;
         }
 
-        public static ExtencibilityManager Manager(Form1 form)
+        internal static ExtencibilityManager Manager(Form1 form)
         {
             return (ExtencibilityManager)typeof(Form1).GetField("em", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
@@ -58,7 +58,7 @@ namespace Shion.Tests
         /// <summary>
         /// Lets the window handle what the peer sent: the PONG comes back after all before it.
         /// </summary>
-        public static void Settle(IrcPeer peer)
+        internal static void Settle(IrcPeer peer)
         {
             peer.Send("PING :settle");
             Assert.Equal("PONG :settle", peer.ReadLine());

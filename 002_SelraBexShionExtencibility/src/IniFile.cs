@@ -5,7 +5,7 @@ namespace SelraBex.Shion.Extencibility
 {
 	/// <summary>
 	/// Reads values from an INI file: "[section]" lines and "key=value" lines, names compared
-	/// without case.
+	/// without case. A Windows path ("plugins\\network.ini") is read as a path of this system.
 	/// </summary>
 	public class IniFile
 	{
@@ -13,7 +13,7 @@ namespace SelraBex.Shion.Extencibility
 
 		public IniFile(string INIPath)
 		{
-			path = INIPath;
+			path = INIPath.Replace('\\', Path.DirectorySeparatorChar);
 		}
 
 		/// <summary>

@@ -215,20 +215,39 @@ namespace Shion.OperPlugin {
             ToolStripMenuItem glinehostmask = new ToolStripMenuItem("Hostmask");
 
             ToolStripMenuItem glineflood = new ToolStripMenuItem("Flood");
+            glineflood.Tag = new string[] { "gline", banflood };
+            glineflood.Click += new EventHandler(BanLineH_Click);
             ToolStripMenuItem glinespam = new ToolStripMenuItem("Spam/Bots/Trojans");
+            glinespam.Tag = new string[] { "gline", banspambot };
+            glinespam.Click += new EventHandler(BanLineH_Click);
             ToolStripMenuItem glineattitude = new ToolStripMenuItem("Attitude");
+            glineattitude.Tag = new string[] { "gline", banattitude };
+            glineattitude.Click += new EventHandler(BanLineH_Click);
             ToolStripMenuItem glineevasion = new ToolStripMenuItem("Ban Evasion");
+            glineevasion.Tag = new string[] { "gline", banevasion };
+            glineevasion.Click += new EventHandler(BanLineH_Click);
             ToolStripMenuItem glinespeech = new ToolStripMenuItem("Hate speech");
+            glinespeech.Tag = new string[] { "gline", banspeech };
+            glinespeech.Click += new EventHandler(BanLineH_Click);
             ToolStripMenuItem glinepm = new ToolStripMenuItem("PM Spam");
+            glinepm.Tag = new string[] { "gline", banpmflood };
+            glinepm.Click += new EventHandler(BanLineH_Click);
             ToolStripMenuItem glineporn = new ToolStripMenuItem("Porn links");
+            glineporn.Tag = new string[] { "gline", banporn };
+            glineporn.Click += new EventHandler(BanLineH_Click);
             ToolStripMenuItem glineproxy = new ToolStripMenuItem("Proxies");
+            glineproxy.Tag = new string[] { "gline", banproxy };
+            glineproxy.Click += new EventHandler(BanLineH_Click);
             ToolStripMenuItem gline_OtherReason = new ToolStripMenuItem("Other reason");
+            gline_OtherReason.Tag = new string[] { "gline", null };
+            gline_OtherReason.Click += new EventHandler(BanLineH_Click);
 
             glinehostmask.DropDownItems.Add(glineflood);
             glinehostmask.DropDownItems.Add(glinespam);
             glinehostmask.DropDownItems.Add(glineattitude);
             glinehostmask.DropDownItems.Add(glineevasion);
             glinehostmask.DropDownItems.Add(glinespeech);
+            glinehostmask.DropDownItems.Add(glinepm);
             glinehostmask.DropDownItems.Add(glineporn);
             glinehostmask.DropDownItems.Add(glineproxy);
             glinehostmask.DropDownItems.Add(gline_OtherReason);
@@ -238,20 +257,39 @@ namespace Shion.OperPlugin {
             ToolStripMenuItem glineotherhostmask = new ToolStripMenuItem("Hostmask");
 
             ToolStripMenuItem glineotherflood = new ToolStripMenuItem("Flood");
+            glineotherflood.Tag = new string[] { "gline", banflood };
+            glineotherflood.Click += new EventHandler(BanLineO_Click);
             ToolStripMenuItem glineotherspam = new ToolStripMenuItem("Spam/Bots/Trojans");
+            glineotherspam.Tag = new string[] { "gline", banspambot };
+            glineotherspam.Click += new EventHandler(BanLineO_Click);
             ToolStripMenuItem glineotherattitude = new ToolStripMenuItem("Attitude");
+            glineotherattitude.Tag = new string[] { "gline", banattitude };
+            glineotherattitude.Click += new EventHandler(BanLineO_Click);
             ToolStripMenuItem glineotherevasion = new ToolStripMenuItem("Ban Evasion");
+            glineotherevasion.Tag = new string[] { "gline", banevasion };
+            glineotherevasion.Click += new EventHandler(BanLineO_Click);
             ToolStripMenuItem glineotherspeech = new ToolStripMenuItem("Hate speech");
+            glineotherspeech.Tag = new string[] { "gline", banspeech };
+            glineotherspeech.Click += new EventHandler(BanLineO_Click);
             ToolStripMenuItem glineotherpm = new ToolStripMenuItem("PM Spam");
+            glineotherpm.Tag = new string[] { "gline", banpmflood };
+            glineotherpm.Click += new EventHandler(BanLineO_Click);
             ToolStripMenuItem glineotherporn = new ToolStripMenuItem("Porn links");
+            glineotherporn.Tag = new string[] { "gline", banporn };
+            glineotherporn.Click += new EventHandler(BanLineO_Click);
             ToolStripMenuItem glineotherproxy = new ToolStripMenuItem("Proxies");
+            glineotherproxy.Tag = new string[] { "gline", banproxy };
+            glineotherproxy.Click += new EventHandler(BanLineO_Click);
             ToolStripMenuItem glineother_OtherReason = new ToolStripMenuItem("Other reason");
+            glineother_OtherReason.Tag = new string[] { "gline", null };
+            glineother_OtherReason.Click += new EventHandler(BanLineO_Click);
 
             glineotherhostmask.DropDownItems.Add(glineotherflood);
             glineotherhostmask.DropDownItems.Add(glineotherspam);
             glineotherhostmask.DropDownItems.Add(glineotherattitude);
             glineotherhostmask.DropDownItems.Add(glineotherevasion);
             glineotherhostmask.DropDownItems.Add(glineotherspeech);
+            glineotherhostmask.DropDownItems.Add(glineotherpm);
             glineotherhostmask.DropDownItems.Add(glineotherporn);
             glineotherhostmask.DropDownItems.Add(glineotherproxy);
             glineotherhostmask.DropDownItems.Add(glineother_OtherReason);
@@ -264,21 +302,40 @@ namespace Shion.OperPlugin {
             ToolStripMenuItem gzlinehostmask = new ToolStripMenuItem("Hostmask");
 
             ToolStripMenuItem gzlineflood = new ToolStripMenuItem("Flood");
+            gzlineflood.Tag = new string[] { "gzline", banflood };
+            gzlineflood.Click += new EventHandler(BanLineH_Click);
     
             ToolStripMenuItem gzlinespam = new ToolStripMenuItem("Spam/Bots/Trojans");
+            gzlinespam.Tag = new string[] { "gzline", banspambot };
+            gzlinespam.Click += new EventHandler(BanLineH_Click);
             ToolStripMenuItem gzlineattitude = new ToolStripMenuItem("Attitude");
+            gzlineattitude.Tag = new string[] { "gzline", banattitude };
+            gzlineattitude.Click += new EventHandler(BanLineH_Click);
             ToolStripMenuItem gzlineevasion = new ToolStripMenuItem("Ban Evasion");
+            gzlineevasion.Tag = new string[] { "gzline", banevasion };
+            gzlineevasion.Click += new EventHandler(BanLineH_Click);
             ToolStripMenuItem gzlinespeech = new ToolStripMenuItem("Hate speech");
+            gzlinespeech.Tag = new string[] { "gzline", banspeech };
+            gzlinespeech.Click += new EventHandler(BanLineH_Click);
             ToolStripMenuItem gzlinepm = new ToolStripMenuItem("PM Spam");
+            gzlinepm.Tag = new string[] { "gzline", banpmflood };
+            gzlinepm.Click += new EventHandler(BanLineH_Click);
             ToolStripMenuItem gzlineporn = new ToolStripMenuItem("Porn links");
+            gzlineporn.Tag = new string[] { "gzline", banporn };
+            gzlineporn.Click += new EventHandler(BanLineH_Click);
             ToolStripMenuItem gzlineproxy = new ToolStripMenuItem("Proxies");
+            gzlineproxy.Tag = new string[] { "gzline", banproxy };
+            gzlineproxy.Click += new EventHandler(BanLineH_Click);
             ToolStripMenuItem gzline_OtherReason = new ToolStripMenuItem("Other reason");
+            gzline_OtherReason.Tag = new string[] { "gzline", null };
+            gzline_OtherReason.Click += new EventHandler(BanLineH_Click);
 
             gzlinehostmask.DropDownItems.Add(gzlineflood);
             gzlinehostmask.DropDownItems.Add(gzlinespam);
             gzlinehostmask.DropDownItems.Add(gzlineattitude);
             gzlinehostmask.DropDownItems.Add(gzlineevasion);
             gzlinehostmask.DropDownItems.Add(gzlinespeech);
+            gzlinehostmask.DropDownItems.Add(gzlinepm);
             gzlinehostmask.DropDownItems.Add(gzlineporn);
             gzlinehostmask.DropDownItems.Add(gzlineproxy);
             gzlinehostmask.DropDownItems.Add(gzline_OtherReason);
@@ -288,20 +345,39 @@ namespace Shion.OperPlugin {
             ToolStripMenuItem gzlineotherhostmask = new ToolStripMenuItem("Hostmask");
 
             ToolStripMenuItem gzlineotherflood = new ToolStripMenuItem("Flood");
+            gzlineotherflood.Tag = new string[] { "gzline", banflood };
+            gzlineotherflood.Click += new EventHandler(BanLineO_Click);
             ToolStripMenuItem gzlineotherspam = new ToolStripMenuItem("Spam/Bots/Trojans");
+            gzlineotherspam.Tag = new string[] { "gzline", banspambot };
+            gzlineotherspam.Click += new EventHandler(BanLineO_Click);
             ToolStripMenuItem gzlineotherattitude = new ToolStripMenuItem("Attitude");
+            gzlineotherattitude.Tag = new string[] { "gzline", banattitude };
+            gzlineotherattitude.Click += new EventHandler(BanLineO_Click);
             ToolStripMenuItem gzlineotherevasion = new ToolStripMenuItem("Ban Evasion");
+            gzlineotherevasion.Tag = new string[] { "gzline", banevasion };
+            gzlineotherevasion.Click += new EventHandler(BanLineO_Click);
             ToolStripMenuItem gzlineotherspeech = new ToolStripMenuItem("Hate speech");
+            gzlineotherspeech.Tag = new string[] { "gzline", banspeech };
+            gzlineotherspeech.Click += new EventHandler(BanLineO_Click);
             ToolStripMenuItem gzlineotherpm = new ToolStripMenuItem("PM Spam");
+            gzlineotherpm.Tag = new string[] { "gzline", banpmflood };
+            gzlineotherpm.Click += new EventHandler(BanLineO_Click);
             ToolStripMenuItem gzlineotherporn = new ToolStripMenuItem("Porn links");
+            gzlineotherporn.Tag = new string[] { "gzline", banporn };
+            gzlineotherporn.Click += new EventHandler(BanLineO_Click);
             ToolStripMenuItem gzlineotherproxy = new ToolStripMenuItem("Proxies");
+            gzlineotherproxy.Tag = new string[] { "gzline", banproxy };
+            gzlineotherproxy.Click += new EventHandler(BanLineO_Click);
             ToolStripMenuItem gzlineother_OtherReason = new ToolStripMenuItem("Other reason");
+            gzlineother_OtherReason.Tag = new string[] { "gzline", null };
+            gzlineother_OtherReason.Click += new EventHandler(BanLineO_Click);
 
             gzlineotherhostmask.DropDownItems.Add(gzlineotherflood);
             gzlineotherhostmask.DropDownItems.Add(gzlineotherspam);
             gzlineotherhostmask.DropDownItems.Add(gzlineotherattitude);
             gzlineotherhostmask.DropDownItems.Add(gzlineotherevasion);
             gzlineotherhostmask.DropDownItems.Add(gzlineotherspeech);
+            gzlineotherhostmask.DropDownItems.Add(gzlineotherpm);
             gzlineotherhostmask.DropDownItems.Add(gzlineotherporn);
             gzlineotherhostmask.DropDownItems.Add(gzlineotherproxy);
             gzlineotherhostmask.DropDownItems.Add(gzlineother_OtherReason);
@@ -379,6 +455,51 @@ namespace Shion.OperPlugin {
         private void stats_Click(object sender, EventArgs e)
         {
             new Stats(em).ShowDialog();
+        }
+
+        /// <summary>
+        /// The reason in a gline/gzline entry's Tag { command, reason }; a null one ("Other
+        /// reason") is asked for. Null when that prompt is cancelled.
+        /// </summary>
+        private string BanLineReason(string[] tag)
+        {
+            if (tag[1] != null)
+                return tag[1];
+            GetDialog reason = new GetDialog("Reason:");
+            return reason.ShowDialog() == DialogResult.OK ? reason.Answer : null;
+        }
+
+        /// <summary>
+        /// Gline/gzline twin of the nick-list shun handlers: one time prompt, then "&lt;command&gt;
+        /// &lt;nick&gt; &lt;time&gt; &lt;reason&gt;" per selected nick.
+        /// </summary>
+        private void BanLineH_Click(object sender, EventArgs e)
+        {
+            string[] tag = (string[])((ToolStripItem)sender).Tag;
+            string reason = BanLineReason(tag);
+            GetDialog time = new GetDialog(tag[0] + " Time (2w,3d,60m,30s):");
+            if (reason != null && time.ShowDialog() == DialogResult.OK)
+            {
+                foreach (ListViewItem item in em.NickListView.SelectedItems)
+                {
+                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine(tag[0] + " " + item.Text + " " + time.Answer + " " + reason);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gline/gzline twin of the typed-hostmask shun handlers: one line for the hostmask typed.
+        /// </summary>
+        private void BanLineO_Click(object sender, EventArgs e)
+        {
+            string[] tag = (string[])((ToolStripItem)sender).Tag;
+            string reason = BanLineReason(tag);
+            GetDialog hm = new GetDialog("Hostmask:");
+            GetDialog time = new GetDialog(tag[0] + " Time (2w,3d,60m,30s):");
+            if (reason != null && hm.ShowDialog() == DialogResult.OK && time.ShowDialog() == DialogResult.OK)
+            {
+                ((IrcConnection)em.Clients[em.activeServer]).WriteLine(tag[0] + " " + hm.Answer + " " + time.Answer + " " + reason);
+            }
         }
 
         /// <summary>
