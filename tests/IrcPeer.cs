@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -108,6 +109,21 @@ namespace Shion.Tests
             string bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "bin"));
             Environment.CurrentDirectory = bin;
             return bin;
+        }
+
+        /// <summary>
+        /// Clicks the nick menu's entry found by its texts, submenu by submenu.
+        /// </summary>
+        public static void Click(ExtencibilityManager em, params string[] texts)
+        {
+            ToolStripItemCollection items = em.NickMenu.Items;
+            ToolStripMenuItem item = null;
+            foreach (string text in texts)
+            {
+                item = items.OfType<ToolStripMenuItem>().First(i => i.Text == text);
+                items = item.DropDownItems;
+            }
+            item.PerformClick();
         }
 
         /// <summary>

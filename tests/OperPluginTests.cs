@@ -13,12 +13,6 @@ namespace Shion.Tests
     /// </summary>
     public class OperPluginTests
     {
-        private static ToolStripMenuItem Entry(ToolStripItemCollection items, params string[] path)
-        {
-            ToolStripMenuItem item = items.OfType<ToolStripMenuItem>().First(i => i.Text == path[0]);
-            return path.Length == 1 ? item : Entry(item.DropDownItems, path.Skip(1).ToArray());
-        }
-
         [Fact]
         public void KillEntryKillsEachSelectedNickWithTheReasonNamingTheNetwork()
         {
@@ -28,7 +22,7 @@ namespace Shion.Tests
                 IrcPeer.LoadPlugin(em, "Shion.OperPlugin");
                 Assert.True(em.Plugins.ContainsKey("OperPlugin"));
 
-                Entry(em.NickMenu.Items, "Oper Menu", "UserKills", "Kill", "Hostmask", "Hate speech").PerformClick();
+                IrcPeer.Click(em, "Oper Menu", "UserKills", "Kill", "Hostmask", "Hate speech");
 
                 Assert.Equal("kill alice Hate speech is NOT tolerated on YourNetwork.", peer.ReadLine());
                 Assert.Equal("kill bob Hate speech is NOT tolerated on YourNetwork.", peer.ReadLine());

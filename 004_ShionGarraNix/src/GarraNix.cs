@@ -79,6 +79,7 @@ namespace Shion.GarraNix
                     silenceCustom.Click += new EventHandler(this.SilenceCustom_Click);
                 ToolStripMenuItem kick = new ToolStripMenuItem("Kick");
                     ToolStripMenuItem generalKick = new ToolStripMenuItem("Kick");
+                        generalKick.Click += new EventHandler(this.GeneralKick_Click);
                     ToolStripMenuItem kickAttitude = new ToolStripMenuItem("Bad Attitude");
                         kickAttitude.Click += new EventHandler(this.BadAttitudeKick_Click);
                     ToolStripMenuItem kickFlooding = new ToolStripMenuItem("Flooding");
@@ -103,6 +104,7 @@ namespace Shion.GarraNix
                     kick.DropDown.Items.Add(kickAttitude);
                     kick.DropDown.Items.Add(kickFlooding);
                     kick.DropDown.Items.Add(kickHateSpeech);
+                    kick.DropDown.Items.Add(kickNoPms);
                     kick.DropDown.Items.Add(kickNoSpam);
                     kick.DropDown.Items.Add(kickBadNick);
                     kick.DropDown.Items.Add(kickBadLanguage);
@@ -268,6 +270,14 @@ namespace Shion.GarraNix
             }
         }
 
+        private void GeneralKick_Click(object sender, EventArgs e)
+        {
+            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            {
+                (em.Clients[em.activeServer] as IrcCommands).RfcKick(em.activeChannel, People.Text);
+            }
+        }
+
         private void NoPmsKick_Click(object sender, EventArgs e)
         {
             foreach (ListViewItem People in em.NickListView.SelectedItems)
@@ -302,12 +312,33 @@ namespace Shion.GarraNix
 
         private void SilenceCustom_Click(object sender, EventArgs e)
         {
-
+            // The silence text names 15 minutes, so a custom time sends no text.
+            GetDialog Minutes = new GetDialog("Enter the number of minutes to silence for:");
+            if (Minutes.ShowDialog() == DialogResult.OK)
+            {
+                Silence(int.Parse(Minutes.Answer), null);
+            }
         }
 
         private void Silence15_Click(object sender, EventArgs e)
         {
+            Silence(15, silence);
+        }
 
+        /// <summary>
+        /// Bans each selected nick's mask so it cannot speak in the channel, privately sends it the
+        /// text if one is given, and lifts the ban once, after the given minutes, on this server.
+        /// </summary>
+        private void Silence(int minutes, string text)
+        {
+            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            {
+                string mask = em.Address(em.activeServer, People.Text, 2);
+                (em.Clients[em.activeServer] as IrcCommands).Ban(em.activeChannel, mask);
+                if (text != null)
+                    (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, People.Text, text);
+                new ShionTimer(em, "/mode " + em.activeChannel + " -b " + mask, 1, minutes * 60000);
+            }
         }
 
         /// <summary>

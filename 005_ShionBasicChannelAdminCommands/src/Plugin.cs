@@ -112,6 +112,10 @@ namespace Shion.BasicChannelAdminCommands
 
         private void kickwhy_Click(object sender, EventArgs e)
         {
+            GetDialog why = new GetDialog("Enter the reason for the kick:");
+            if (why.ShowDialog() == DialogResult.OK)
+                foreach (ListViewItem nick in em.NickListView.SelectedItems)
+                    ((IrcCommands)em.Clients[em.activeServer]).RfcKick(em.activeChannel, nick.Text, why.Answer);
         }
 
         private void kick_Click(object sender, EventArgs e)
@@ -122,6 +126,13 @@ namespace Shion.BasicChannelAdminCommands
 
         private void bankickwhy_Click(object sender, EventArgs e)
         {
+            GetDialog why = new GetDialog("Enter the reason for the kick:");
+            if (why.ShowDialog() == DialogResult.OK)
+                foreach (ListViewItem nick in em.NickListView.SelectedItems)
+                {
+                    ((IrcCommands)em.Clients[em.activeServer]).Ban(em.activeChannel, em.Address(em.activeServer, nick.Text, 1));
+                    ((IrcCommands)em.Clients[em.activeServer]).RfcKick(em.activeChannel, nick.Text, why.Answer);
+                }
         }
 
         private void bankick_Click(object sender, EventArgs e)
