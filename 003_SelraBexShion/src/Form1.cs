@@ -244,6 +244,9 @@ namespace SelraBex.Shion
                         Show(server, "echo", data.Message ?? data.RawMessage);
                     if (data.ReplyCode == ReplyCode.RPL_WELCOME)
                         client.RfcJoin(config.Channel);
+                    // Of the replies, only NAMES changes the users.
+                    if (data.ReplyCode != ReplyCode.RPL_NAMREPLY)
+                        return;
                     break;
             }
             RefreshNickList();

@@ -62,7 +62,7 @@ namespace SelraBex.Shion.Agent
             {
                 Track(data);
             }
-            if (data.ReplyCode == ReplyCode.Null && data.RawMessageArray.Length > 2 && data.RawMessageArray[1] == "JOIN" && data.Nick == Nickname)
+            if (data.RawMessageArray.Length > 2 && data.RawMessageArray[1] == "JOIN" && data.Nick == Nickname)
                 WriteLine("WHO " + data.Channel);
 
             EventHandler<IrcEventArgs> handler = OnRawMessage;
