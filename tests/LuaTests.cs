@@ -21,6 +21,25 @@ namespace Shion.Tests
             return em;
         }
 
+        /// <summary>
+        /// Hands the lines to the hooks as the main window does: the message hooks by kind, the raw
+        /// ones on every line.
+        /// </summary>
+        private static void Deliver(ExtencibilityManager em, params string[] lines)
+        {
+            foreach (string line in lines)
+            {
+                IrcEventArgs e = new IrcEventArgs(new IrcMessageData(line));
+                Dictionary<string, string> vars = new Dictionary<string, string> {
+                    { "server", IrcPeer.Server }, { "channel", e.Data.Channel }, { "nick", e.Data.Nick }, { "message", e.Data.Message } };
+                if (e.Data.Nick != null)
+                    foreach (OnCommand hook in (line.Contains("NOTICE") ? em.OnNotice : em.OnMessage).Values)
+                        hook.Execute(e.Data.Message.Split(' '), vars, em, e);
+                foreach (OnRaw hook in em.OnRaw.Values)
+                    hook.Execute(e, em);
+            }
+        }
+
         [Fact]
         public void AliasesRunOnLoadAndOnUnload()
         {
@@ -44,23 +63,35 @@ namespace Shion.Tests
                     "function on_load() Shion_OnHook('TEXT:hello', 'reply') Shion_OnHook('RAW:^1$', 'welcome') end\n" +
                     "function reply() Shion_SendMessage(server, channel, 'hi ' .. nick) end\n" +
                     "function welcome() Shion_SendRaw('testserver', 'JOIN #lua') end", new List<string>());
-                // As the main window calls them: the message hooks by kind, the raw ones on every line.
-                foreach (string line in new[] { ":bob!b@h NOTICE #shion :hello", ":bob!b@h PRIVMSG #shion :say hello",
-                    ":srv 001 me :Welcome", ":srv 010 me :x" })
-                {
-                    IrcEventArgs e = new IrcEventArgs(new IrcMessageData(line));
-                    Dictionary<string, string> vars = new Dictionary<string, string> {
-                        { "server", IrcPeer.Server }, { "channel", e.Data.Channel }, { "nick", e.Data.Nick }, { "message", e.Data.Message } };
-                    if (e.Data.Nick != null)
-                        foreach (OnCommand hook in (line.Contains("NOTICE") ? em.OnNotice : em.OnMessage).Values)
-                            hook.Execute(e.Data.Message.Split(' '), vars, em, e);
-                    foreach (OnRaw hook in em.OnRaw.Values)
-                        hook.Execute(e, em);
-                }
+                Deliver(em, ":bob!b@h NOTICE #shion :hello", ":bob!b@h PRIVMSG #shion :say hello", ":srv 001 me :Welcome", ":srv 010 me :x");
                 Assert.Equal("PRIVMSG #shion :hi bob", peer.ReadLine());
                 Assert.Equal("JOIN #lua", peer.ReadLine());
                 em.Clients[IrcPeer.Server].WriteLine("QUIT");
                 Assert.Equal("QUIT", peer.ReadLine());
+            }
+        }
+
+        [Fact]
+        public void EachScriptAnswersItsOwnHooksAndAFailedLoadIsNotKept()
+        {
+            using (IrcPeer peer = new IrcPeer())
+            {
+                ExtencibilityManager em = LoadScript(peer, "main",
+                    "function on_load() Shion_OnHook('TEXT:^lua hello', 'on_text') Shion_OnHook('RAW:^311$', 'on_whois') end\n" +
+                    "function on_text() Shion_SendRaw('testserver', 'MAIN') end\n" +
+                    "function on_whois() Shion_SendRaw('testserver', 'WHOIS') end", new List<string>());
+                string path = Path.Combine(Path.GetTempPath(), "second-" + System.Guid.NewGuid() + ".lua");
+                Alias load = em.Aliases["loadluascript"];
+                File.WriteAllText(path, "function on_load( end");
+                Assert.ThrowsAny<System.Exception>(() => load.Execute(("/exe loadluascript second " + path).Split(' '), null, em));
+                File.WriteAllText(path, "function on_load() Shion_OnHook('TEXT:^second ping', 'second_pong') end\n" +
+                    "function second_pong() Shion_SendRaw('testserver', 'SECOND') end");
+                load.Execute(("/exe loadluascript second " + path).Split(' '), null, em);
+                File.Delete(path);
+                Deliver(em, ":bob!b@h PRIVMSG #shion :second ping", ":bob!b@h PRIVMSG #shion :lua hello", ":srv 311 me bob b h * :Bob");
+                Assert.Equal("SECOND", peer.ReadLine());
+                Assert.Equal("MAIN", peer.ReadLine());
+                Assert.Equal("WHOIS", peer.ReadLine());
             }
         }
     }

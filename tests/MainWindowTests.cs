@@ -100,7 +100,7 @@ namespace Shion.Tests
                 Assert.Contains("tester waves", text);
                 Assert.Contains("<bob> hi <b>tester</b> bold red", text);
                 Assert.Contains("* op banned hostmask *!*@bad", text);
-                Assert.Contains("Cannot send", Window(form, "127.0.0.1"));
+                Assert.Contains("#t Cannot send", Window(form, "127.0.0.1"));
                 Assert.Equal("#t", hook.Vars["channel"]);
                 Assert.Equal("bob", hook.Vars["nick"]);
                 Assert.Equal("127.0.0.1", hook.Vars["server"]);

@@ -240,8 +240,10 @@ namespace SelraBex.Shion
                     Show(server, "error", data.Message ?? data.RawMessage);
                     return;
                 default:
+                    // A numeric reply shows its parameters after the own nick, then its text.
                     if (!HandleWhoIs(data) && words[0] != "PING")
-                        Show(server, "echo", data.Message ?? data.RawMessage);
+                        Show(server, "echo", data.ReplyCode == 0 ? data.Message ?? data.RawMessage
+                            : Regex.Replace(data.RawMessage, "^(?:\\S+ ){3}((?:[^: ]\\S* )*):?", "$1"));
                     if (data.ReplyCode == ReplyCode.RPL_WELCOME)
                         client.RfcJoin(config.Channel);
                     // Of the replies, only NAMES changes the users.

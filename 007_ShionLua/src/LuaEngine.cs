@@ -47,11 +47,19 @@ namespace Shion.Lua
                 throw new Exception("Missing Name Attribute");
 
             // Adding is done before the script runs, so a duplicate name throws and leaves the
-            // first entry in place. If on_load fails, the name stays registered.
+            // first entry in place. If on_load fails, the name is taken out again.
             LuaScripts.Add(name, File.ReadAllText(fileName));
             // Each call builds a new interpreter, so Lua globals set during on_load are not kept
             // for later hooks. Only the script text in LuaScripts carries over.
-            TheLuaHook.GetLuaEngine(null).DoString(LuaScripts[name] + Environment.NewLine + "on_load()");
+            try
+            {
+                TheLuaHook.GetLuaEngine(null).DoString(LuaScripts[name] + Environment.NewLine + "on_load()");
+            }
+            catch
+            {
+                LuaScripts.Remove(name);
+                throw;
+            }
         }
         public void UnloadScript(string name)
         {
@@ -154,10 +162,10 @@ namespace Shion.Lua
                         if (Regex.IsMatch(Convert.ToInt32(e.Data.ReplyCode).ToString(), loc[1]))
                         {
                             // Every hook runs once per loaded script, in a fresh interpreter: the
-                            // whole script text is re-run, then the hook function is called. With
-                            // two scripts loaded, a matching hook runs twice, and code at a
-                            // script's top level runs again each time.
-                            Plugin.engine.TheLuaHook.GetLuaEngine(null).DoString(p.Value + Environment.NewLine + k.Value + "()");
+                            // whole script text is re-run, then the hook function is called where
+                            // that script defines it. Code at a script's top level runs again
+                            // each time.
+                            Plugin.engine.TheLuaHook.GetLuaEngine(null).DoString(p.Value + Environment.NewLine + "if " + k.Value + " then " + k.Value + "() end");
                         }
                     }
                 }
@@ -180,7 +188,7 @@ namespace Shion.Lua
                             {
                                 // The alias variables become Lua globals, but only for message and
                                 // notice hooks. Raw hooks get no variables.
-                                Plugin.engine.TheLuaHook.GetLuaEngine(vars).DoString(p.Value + Environment.NewLine + k.Value + "()");
+                                Plugin.engine.TheLuaHook.GetLuaEngine(vars).DoString(p.Value + Environment.NewLine + "if " + k.Value + " then " + k.Value + "() end");
                             }
                         }
                     }
@@ -198,7 +206,7 @@ namespace Shion.Lua
                         {
                             if (Regex.IsMatch(ea.Data.Message, loc[1]))
                             {
-                                Plugin.engine.TheLuaHook.GetLuaEngine(vars).DoString(p.Value + Environment.NewLine + k.Value + "()");
+                                Plugin.engine.TheLuaHook.GetLuaEngine(vars).DoString(p.Value + Environment.NewLine + "if " + k.Value + " then " + k.Value + "() end");
                             }
                         }
                     }
