@@ -314,9 +314,10 @@ namespace Shion.GarraNix
         {
             // The silence text names 15 minutes, so a custom time sends no text.
             GetDialog Minutes = new GetDialog("Enter the number of minutes to silence for:");
-            if (Minutes.ShowDialog() == DialogResult.OK)
+            int minutes;
+            if (Minutes.ShowDialog() == DialogResult.OK && int.TryParse(Minutes.Answer, out minutes))
             {
-                Silence(int.Parse(Minutes.Answer), null);
+                Silence(minutes, null);
             }
         }
 
