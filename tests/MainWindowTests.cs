@@ -175,9 +175,9 @@ namespace Shion.Tests
             Type parser = typeof(Form1).Assembly.GetType("SelraBex.Shion.LineParser");
             Func<string, string> parse = line => (string)parser.GetMethod("ParseToSpan").Invoke(null, new object[] { line });
             Form1.config = new Config { NoHTMLRenderingOutsideClient = true };
-            Assert.Equal("a <span class=\"color4\"><span class=\"background1\">red &lt;i&gt;</span>", parse("a \x03" + "4,1red <i>"));
+            Assert.Equal("a <span class=\"color4\"><span class=\"background1\">red &lt;i&gt;</span></span>", parse("a \x03" + "4,1red <i>"));
             Form1.config.NoHTMLRenderingOutsideClient = false;
-            Assert.Equal("<i>x</i> &lt;script&gt;", parse("\x02<i>x</i>\x1F <script>"));
+            Assert.Equal("<i>x</i> &lt;Script src=x&gt; &lt;img src=y onerror=z&gt;", parse("\x02<i>x</i>\x1F <Script src=x> <img src=y onerror=z>"));
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.ComponentModel;
@@ -21,11 +22,9 @@ namespace SelraBex.Shion
         private static string SpanCleaner(string line)
         {
             string retval = line;
-            Regex regex = new Regex("<span class=\"(?<class>[^\\s\"]+)\">(?<actualText>[^<]+)");
-            foreach (Match match in regex.Matches(retval))
-            {
-                retval = retval.Replace("<span class=\"" + match.Groups["class"] + "\">" + match.Groups["actualText"], "<span class=\"" + match.Groups["class"] + "\">" + match.Groups["actualText"] + "</span>");
-            }
+            // Each run of opening spans and the text after it is closed once, a span for each opening.
+            Regex regex = new Regex("(<span class=\"(?<class>[^\\s\"]+)\">)+(?<actualText>[^<]+)");
+            retval = regex.Replace(retval, match => match.Value + string.Concat(Enumerable.Repeat("</span>", match.Groups["class"].Captures.Count)));
             return retval;
         }
 
@@ -39,14 +38,9 @@ namespace SelraBex.Shion
             }
             else
             {
-                newLine = newLine.Replace("<style>", "&lt;style&gt;");
-                newLine = newLine.Replace("</style>", "&lt;/style&gt;");
-                newLine = newLine.Replace("<script>", "&lt;script&gt;");
-                newLine = newLine.Replace("</script>", "&lt;/script&gt;");
-                newLine = newLine.Replace("<html>", "&lt;html&gt;");
-                newLine = newLine.Replace("</html>", "&lt;/html&gt;");
-                newLine = newLine.Replace("<body>", "&lt;body&gt;");
-                newLine = newLine.Replace("</body>", "&lt;/body&gt;");
+                // The style, script, html and body tags in any case and with attributes, and any
+                // tag that carries an event handler such as onclick, are shown as text.
+                newLine = Regex.Replace(newLine, @"<(/?\s*(style|script|html|body)\b[^>]*|[^>]*\son\w+\s*=[^>]*)>", "&lt;$1&gt;", RegexOptions.IgnoreCase);
             }
 
             return newLine;
@@ -101,7 +95,7 @@ namespace SelraBex.Shion
                     string intString = null;
                     Regex digitGroup = new Regex(@"\x03(?<group1>[0-9]{1,2}),(?<group2>[0-9]{1,2})");
                     intString = digitGroup.Replace(temp.Value, "<span class=\"color" + number1 + "\"><span class=\"background" + number2 + "\">");
-                    retval = retval.Replace(temp.Value, intString);
+                    retval = digitGroup.Replace(retval, intString, 1);
                 }
 
                 foreach (var match in Regex.Matches(retval, regexI))
@@ -112,7 +106,7 @@ namespace SelraBex.Shion
                     string intString = null;
                     Regex digitGroup = new Regex(@"\x03(?<group1>[0-9]{1,2})");
                     intString = digitGroup.Replace(temp.Value, "<span class=\"color" + number1 + "\">");
-                    retval = retval.Replace(temp.Value, intString);
+                    retval = digitGroup.Replace(retval, intString, 1);
                 }
                 return retval;
             }
