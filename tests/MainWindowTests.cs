@@ -152,9 +152,12 @@ namespace Shion.Tests
                 IrcPeer.LoadPlugin(em, "Shion.WhoIsMenu");
                 peer.Send(":irc 353 tester = #t :@tester bob");
                 Settle(peer);
-                em.NickListView.Items[1].Selected = true;
                 ToolStripMenuItem whois = em.NickMenu.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "WhoIs");
                 em.NickMenu.Show(em.NickListView, new System.Drawing.Point(5, 5));
+                // Opened with no nick selected, it asks nothing and leaves no handler behind.
+                whois.ShowDropDown();
+                whois.HideDropDown();
+                em.NickListView.Items[1].Selected = true;
                 whois.ShowDropDown();
                 Assert.Equal("WHOIS bob", peer.ReadLine());
                 peer.Send(":irc 311 tester bob b bobhost * :Bob B");

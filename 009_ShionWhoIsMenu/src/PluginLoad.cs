@@ -52,7 +52,9 @@ namespace Shion.WhoIsMenu
             }
             catch (ArgumentOutOfRangeException)
             {
-
+                // No request went out, so no reply will take the handler or the flag back.
+                em.WhoIsHandler -= new ExtencibilityManager.WhoIsEventHandler(em_WhoIsHandler);
+                em.WhoIsData.Handled = false;
             }
         }
 
