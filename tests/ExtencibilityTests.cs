@@ -33,11 +33,12 @@ namespace Shion.Tests
                 string server = IrcPeer.Server;
                 Executer.Execute(em, "/me waves hello", server);
                 Executer.Execute(em, "/msg bob hi there", server);
+                Executer.Execute(em, "/msg bob", server);
                 Executer.Execute(em, "/join #d", server);
                 Executer.Execute(em, "/raw PRIVMSG #c :raw text", server);
                 Executer.Execute(em, "/cycle", server);
                 Executer.Execute(em, "/topic #c :new", server);
-                foreach (string line in new[] { "PRIVMSG #c :\x01" + "ACTION waves hello\x01", "PRIVMSG bob :hi there", "JOIN #d",
+                foreach (string line in new[] { "PRIVMSG #c :\x01" + "ACTION waves hello\x01", "PRIVMSG bob :hi there", "PRIVMSG bob :", "JOIN #d",
                     "PRIVMSG #c :raw text", "PART #c :Boing!", "JOIN #c", "topic #c :new" })
                     Assert.Equal(line, peer.ReadLine());
 

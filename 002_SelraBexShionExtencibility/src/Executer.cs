@@ -23,11 +23,11 @@ namespace SelraBex.Shion.Extencibility
                     ((IrcCommands)em.Clients[server]).SendMessage(SendType.Action, em.activeChannel, command.Substring(4));
                     return;
 
-                // The text starts after the name, the target and two separators: "/msg bob hi
-                // there" gives 4 + 3 + 2 = 9, leaving "hi there".
+                // The text is every word after the name and the target: "/msg bob hi there" gives
+                // "hi there", and "/msg bob" an empty text.
                 case "msg":
                     ((IrcCommands)em.Clients[server]).SendMessage(SendType.Message, parse[1],
-                        command.Substring(parse[0].Length + parse[1].Length + 2));
+                        string.Join(" ", parse, 2, parse.Length - 2));
                     return;
 
                 case "join":

@@ -35,7 +35,7 @@ namespace SelraBex.Shion.Extencibility
             MatchCollection matches = str.Matches(command);
             foreach (Match var in matches)
             {
-                GetDialog gd = new GetDialog(var.Groups["name"].ToString());
+                using GetDialog gd = new GetDialog(var.Groups["name"].ToString());
                 if (gd.ShowDialog() == DialogResult.OK)
                 {
                     // Replace swaps every copy of this placeholder text, not just the current

@@ -31,7 +31,7 @@ namespace SelraBex.Shion.Extencibility
         public void ShionTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e) {
             // A count of zero means repeat forever. Otherwise the tick after the last run stops
             // and disposes the timer without running anything.
-            if (i != Times || Times == 0) { 
+            if (i < Times || Times == 0) { 
             Executer.Execute(em, Command, _Server);
             i++;
             } else {
