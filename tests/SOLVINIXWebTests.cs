@@ -6,7 +6,7 @@ using Xunit;
 namespace Shion.Tests
 {
     /// <summary>
-    /// W1 through W4 of SOLVINIX.Web, all through HtmlParser, and the rules they rest on.
+    /// W1 through W4 of SOLVINIX.Web, through HtmlParser and HtmlContentBlock, and the rules they rest on.
     /// </summary>
     public class SOLVINIXWebTests
     {
@@ -41,8 +41,10 @@ namespace Shion.Tests
             Assert.Equal("<html>", parser.CurrentContent.ToString());
             Assert.True(parser.MoveToTag("div"));
             Assert.Equal("one", ((HtmlContentHeadTag)parser.CurrentContent).Attributes["class"]);
+            var one = ((HtmlContentHeadTag)parser.CurrentContent).TagName;
             Assert.True(parser.MoveToTag("Div"));
             Assert.Equal("two", ((HtmlContentHeadTag)parser.CurrentContent).Attributes["class"]);
+            Assert.Single(new HashSet<HtmlTagName> { one, ((HtmlContentHeadTag)parser.CurrentContent).TagName });
             Assert.False(parser.MoveToTag("div"));
             Assert.True(parser.EndOfContent);
         }
@@ -61,6 +63,9 @@ namespace Shion.Tests
             Assert.Equal("</ul>", parser.CurrentContent.ToString());
             Assert.Equal(new[] { "<li>a<br/></li>", "<li>b</li>" }, block.Select(c => ((HtmlContentBlock)c).ToString()));
             Assert.IsType<HtmlContentBlock>(((HtmlContentBlock)block[0])[1]);
+            // A self-closed head that ends the input makes an empty, closed block.
+            Assert.Equal("<br/>", Grab("<p><br/>", "br", out hasMatch).ToString());
+            Assert.True(hasMatch);
         }
 
         [Fact]
@@ -78,6 +83,8 @@ namespace Shion.Tests
             Assert.Equal(1, block.IndexOfTag("C", 0));
             Assert.Equal(-1, block.IndexOfTag("a", 1));
             Assert.Equal(html, block.ToString());
+            // A block not yet closed shows its head and contents.
+            Assert.Equal("<p>", new HtmlContentBlock((HtmlContentHeadTag)new HtmlParser("<p>").FetchNextContent()).ToString());
         }
 
         [Fact]

@@ -237,6 +237,7 @@ namespace SOLVINIX.Web
             // The contents bypass Add, so they move unchanged. This block stays where it was added
             // in the receiver, now empty and followed by its former children.
             anotherBlock.content.AddAll(content);
+            anotherBlock.ResetRepresentText();
             content.Clear();
             ResetRepresentText();
         }
@@ -269,7 +270,7 @@ namespace SOLVINIX.Web
             Debug.Assert(fullContent == null);
 
             // The size is only a starting capacity.
-            var buffer = new StringBuilder(openTag.Length + closeTag.Length + 1024);
+            var buffer = new StringBuilder(openTag.Length + (closeTag ?? string.Empty).Length + 1024);
             buffer.Append(openTag);
             foreach (var item in content)
                 buffer.Append(item.ToString());

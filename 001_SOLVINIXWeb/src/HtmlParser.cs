@@ -95,7 +95,7 @@ namespace SOLVINIX.Web
         /// <returns>The matched HtmlContentBlock object</returns>
         public HtmlContentBlock GrabCurrentTag(out bool hasMatch)
         {
-            if (EndOfContent) throw new InvalidOperationException("The content is end.");
+            if (EndOfContent && !(CurrentContent is HtmlContentHeadTag)) throw new InvalidOperationException("The content is end.");
             // Kept only to report where the block began if it is never closed.
             var savedCursor = lexer.Cursor;
 

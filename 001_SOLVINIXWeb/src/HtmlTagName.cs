@@ -68,7 +68,7 @@ namespace SOLVINIX.Web
 
         public override int GetHashCode()
         {
-            return tagName.GetHashCode();
+            return System.StringComparer.CurrentCultureIgnoreCase.GetHashCode(tagName);
         }
 
         /// <returns>The string of the HTML tag name</returns>
