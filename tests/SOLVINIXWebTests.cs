@@ -122,6 +122,7 @@ namespace Shion.Tests
             Assert.Equal(5, e.Position);
             Assert.Equal("<p>x</p>abc", e.UnknownContent);
             Assert.StartsWith("Incomplete tag block!", e.Message);
+            Assert.Throws<HtmlParserException>(() => Grab("<p><script>var a", "p", out hasMatch));
 
             var parser = new HtmlParser("ok <a href=x");
             parser.FetchNextContent();
