@@ -254,7 +254,7 @@ namespace Shion.OperPlugin {
 
             gline.DropDownItems.Add(glinehostmask);
 
-            ToolStripMenuItem glineotherhostmask = new ToolStripMenuItem("Hostmask");
+            ToolStripMenuItem glineotherhostmask = new ToolStripMenuItem("Other hostmask");
 
             ToolStripMenuItem glineotherflood = new ToolStripMenuItem("Flood");
             glineotherflood.Tag = new string[] { "gline", banflood };
@@ -342,7 +342,7 @@ namespace Shion.OperPlugin {
 
             gzline.DropDownItems.Add(gzlinehostmask);
 
-            ToolStripMenuItem gzlineotherhostmask = new ToolStripMenuItem("Hostmask");
+            ToolStripMenuItem gzlineotherhostmask = new ToolStripMenuItem("Other hostmask");
 
             ToolStripMenuItem gzlineotherflood = new ToolStripMenuItem("Flood");
             gzlineotherflood.Tag = new string[] { "gzline", banflood };
@@ -413,7 +413,7 @@ namespace Shion.OperPlugin {
             ShionMenuItem chanmodes = new ShionMenuItem(e, "ChannelMode", "/helpop ?chmodes", usermode);
 
 
-            ShionMenuItem serverperfandinfo2 = new ShionMenuItem("Server Performance and Info", serverperfandinfo);
+            ShionMenuItem serverperfandinfo2 = new ShionMenuItem("OperServ", serverperfandinfo);
 
 
             // These commands go to operserv as private messages, so they depend on that services
@@ -454,7 +454,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void stats_Click(object sender, EventArgs e)
         {
-            new Stats(em).ShowDialog();
+            using (Stats stats = new Stats(em)) stats.ShowDialog();
         }
 
         /// <summary>
@@ -465,7 +465,7 @@ namespace Shion.OperPlugin {
         {
             if (tag[1] != null)
                 return tag[1];
-            GetDialog reason = new GetDialog("Reason:");
+            using GetDialog reason = new GetDialog("Reason:");
             return reason.ShowDialog() == DialogResult.OK ? reason.Answer : null;
         }
 
@@ -477,7 +477,7 @@ namespace Shion.OperPlugin {
         {
             string[] tag = (string[])((ToolStripItem)sender).Tag;
             string reason = BanLineReason(tag);
-            GetDialog time = new GetDialog(tag[0] + " Time (2w,3d,60m,30s):");
+            using GetDialog time = new GetDialog(tag[0] + " Time (2w,3d,60m,30s):");
             if (reason != null && time.ShowDialog() == DialogResult.OK)
             {
                 foreach (ListViewItem item in em.NickListView.SelectedItems)
@@ -494,8 +494,8 @@ namespace Shion.OperPlugin {
         {
             string[] tag = (string[])((ToolStripItem)sender).Tag;
             string reason = BanLineReason(tag);
-            GetDialog hm = new GetDialog("Hostmask:");
-            GetDialog time = new GetDialog(tag[0] + " Time (2w,3d,60m,30s):");
+            using GetDialog hm = new GetDialog("Hostmask:");
+            using GetDialog time = new GetDialog(tag[0] + " Time (2w,3d,60m,30s):");
             if (reason != null && hm.ShowDialog() == DialogResult.OK && time.ShowDialog() == DialogResult.OK)
             {
                 ((IrcConnection)em.Clients[em.activeServer]).WriteLine(tag[0] + " " + hm.Answer + " " + time.Answer + " " + reason);
@@ -512,8 +512,8 @@ namespace Shion.OperPlugin {
         {
             // Both dialogs are created up front, but the time prompt appears only if the reason
             // prompt returns OK. Cancelling either one sends nothing.
-            GetDialog shun = new GetDialog("Reason:");
-            GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
+            using GetDialog shun = new GetDialog("Reason:");
+            using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (shun.ShowDialog() == DialogResult.OK)
             {
                 if (time.ShowDialog() == DialogResult.OK)
@@ -535,7 +535,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void PMSpamH_Click(object sender, EventArgs e)
         {
-            GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
+            using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (time.ShowDialog() == DialogResult.OK)
             {
                 foreach (ListViewItem item in em.NickListView.SelectedItems)
@@ -550,7 +550,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void HateSpeechH_Click(object sender, EventArgs e)
         {
-            GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
+            using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (time.ShowDialog() == DialogResult.OK)
             {
                 foreach (ListViewItem item in em.NickListView.SelectedItems)
@@ -565,7 +565,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void BanEvasionH_Click(object sender, EventArgs e)
         {
-            GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
+            using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (time.ShowDialog() == DialogResult.OK)
             {
                 foreach (ListViewItem item in em.NickListView.SelectedItems)
@@ -580,7 +580,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void AttitudeH_Click(object sender, EventArgs e)
         {
-            GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
+            using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (time.ShowDialog() == DialogResult.OK)
             {
                 foreach (ListViewItem item in em.NickListView.SelectedItems)
@@ -595,7 +595,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void SpamBotsTrojansH_Click(object sender, EventArgs e)
         {
-            GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
+            using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (time.ShowDialog() == DialogResult.OK)
             {
                 foreach (ListViewItem item in em.NickListView.SelectedItems)
@@ -610,7 +610,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void FloodH_Click(object sender, EventArgs e)
         {
-            GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
+            using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (time.ShowDialog() == DialogResult.OK)
             {
                 foreach (ListViewItem item in em.NickListView.SelectedItems)
@@ -628,9 +628,9 @@ namespace Shion.OperPlugin {
         /// and time must be single tokens, because the line is split on spaces.
         /// </summary>
         private void OtherReasonO_Click(object sender, EventArgs e) {
-            GetDialog reason = new GetDialog("Reason:");
-            GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
-            GetDialog hm = new GetDialog("Hostmask:");
+            using GetDialog reason = new GetDialog("Reason:");
+            using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
+            using GetDialog hm = new GetDialog("Hostmask:");
             if (reason.ShowDialog() == DialogResult.OK) {
                 if (time.ShowDialog() == DialogResult.OK) {
                     if (hm.ShowDialog() == DialogResult.OK) {
@@ -641,17 +641,14 @@ namespace Shion.OperPlugin {
         }
 
         /// <summary>
-        /// Works on a typed hostmask instead of the selection and sends exactly one shun line. The
-        /// hostmask dialog's OK result is required twice before sending.
+        /// Works on a typed hostmask instead of the selection and sends exactly one shun line.
         /// </summary>
         private void PMSpamO_Click(object sender, EventArgs e) {
-            GetDialog hm = new GetDialog("Hostmask:");
-            GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
+            using GetDialog hm = new GetDialog("Hostmask:");
+            using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (hm.ShowDialog() == DialogResult.OK) {
                 if (time.ShowDialog() == DialogResult.OK) {
-                    if (hm.ShowDialog() == DialogResult.OK) {
-                        ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banpmflood);
-                    }
+                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banpmflood);
                 }
             }
         }
@@ -660,13 +657,11 @@ namespace Shion.OperPlugin {
         /// Sends one shun for a typed hostmask, using banspeech as the reason.
         /// </summary>
         private void HateSpeechO_Click(object sender, EventArgs e) {
-            GetDialog hm = new GetDialog("Hostmask:");
-            GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
+            using GetDialog hm = new GetDialog("Hostmask:");
+            using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (hm.ShowDialog() == DialogResult.OK) {
                 if (time.ShowDialog() == DialogResult.OK) {
-                    if (hm.ShowDialog() == DialogResult.OK) {
-                        ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banspeech);
-                    }
+                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banspeech);
                 }
             }
         }
@@ -675,13 +670,11 @@ namespace Shion.OperPlugin {
         /// Sends one shun for a typed hostmask, using banevasion as the reason.
         /// </summary>
         private void BanEvasionO_Click(object sender, EventArgs e) {
-            GetDialog hm = new GetDialog("Hostmask:");
-            GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
+            using GetDialog hm = new GetDialog("Hostmask:");
+            using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (hm.ShowDialog() == DialogResult.OK) {
                 if (time.ShowDialog() == DialogResult.OK) {
-                    if (hm.ShowDialog() == DialogResult.OK) {
-                        ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banevasion);
-                    }
+                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banevasion);
                 }
             }
         }
@@ -690,13 +683,11 @@ namespace Shion.OperPlugin {
         /// Sends one shun for a typed hostmask, using banattitude as the reason.
         /// </summary>
         private void AttitudeO_Click(object sender, EventArgs e) {
-            GetDialog hm = new GetDialog("Hostmask:");
-            GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
+            using GetDialog hm = new GetDialog("Hostmask:");
+            using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (hm.ShowDialog() == DialogResult.OK) {
                 if (time.ShowDialog() == DialogResult.OK) {
-                    if (hm.ShowDialog() == DialogResult.OK) {
-                        ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banattitude);
-                    }
+                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banattitude);
                 }
             }
         }
@@ -705,13 +696,11 @@ namespace Shion.OperPlugin {
         /// Sends one shun for a typed hostmask, using banspambot as the reason.
         /// </summary>
         private void SpamBotsTrojansO_Click(object sender, EventArgs e) {
-            GetDialog hm = new GetDialog("Hostmask:");
-            GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
+            using GetDialog hm = new GetDialog("Hostmask:");
+            using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (hm.ShowDialog() == DialogResult.OK) {
                 if (time.ShowDialog() == DialogResult.OK) {
-                    if (hm.ShowDialog() == DialogResult.OK) {
-                        ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banspambot);
-                    }
+                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banspambot);
                 }
             }
 
@@ -721,13 +710,11 @@ namespace Shion.OperPlugin {
         /// Sends one shun for a typed hostmask, using banflood as the reason.
         /// </summary>
         private void FloodO_Click(object sender, EventArgs e) {
-            GetDialog hm = new GetDialog("Hostmask:");
-            GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
+            using GetDialog hm = new GetDialog("Hostmask:");
+            using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (hm.ShowDialog() == DialogResult.OK) {
                 if (time.ShowDialog() == DialogResult.OK) {
-                    if (hm.ShowDialog() == DialogResult.OK) {
-                        ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banflood);
-                    }
+                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banflood);
                 }
             }
 
@@ -738,7 +725,7 @@ namespace Shion.OperPlugin {
         /// &lt;reason&gt;". There is no duration, and the reason is last, so it may contain spaces.
         /// </summary>
         private void KillOtherReasonH_Click(object sender, EventArgs e) {
-            GetDialog reason = new GetDialog("Reason:");
+            using GetDialog reason = new GetDialog("Reason:");
             if (reason.ShowDialog() == DialogResult.OK) {
                 // The loop runs once per selected nick. With nothing selected, no line is sent
                 // even after OK.
@@ -829,12 +816,12 @@ namespace Shion.OperPlugin {
         /// must be a single token.
         /// </summary>
         private void KillOtherReasonO_Click(object sender, EventArgs e) {
-            GetDialog reason = new GetDialog("Reason:");
+            using GetDialog reason = new GetDialog("Reason:");
             if (reason.ShowDialog() == DialogResult.OK) {
 
                 // Created only after the reason is accepted, so cancelling the reason never opens
                 // this dialog.
-                GetDialog hm = new GetDialog("Nick/Hostmask:");
+                using GetDialog hm = new GetDialog("Nick/Hostmask:");
                 if (hm.ShowDialog() == DialogResult.OK) {
                     ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + reason.Answer);
                 }
@@ -846,7 +833,7 @@ namespace Shion.OperPlugin {
         /// Prompts for a single target and kills it with banproxy. Cancel sends nothing.
         /// </summary>
         private void KillProxiesO_Click(object sender, EventArgs e) {
-            GetDialog hm = new GetDialog("Nick/Hostmask:");
+            using GetDialog hm = new GetDialog("Nick/Hostmask:");
             if (hm.ShowDialog() == DialogResult.OK) {
                     ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + banproxy);
             }
@@ -857,7 +844,7 @@ namespace Shion.OperPlugin {
         /// Prompts for a single target and kills it with killamsg.
         /// </summary>
         private void KillAmsgO_Click(object sender, EventArgs e) {
-            GetDialog hm = new GetDialog("Nick/Hostmask:");
+            using GetDialog hm = new GetDialog("Nick/Hostmask:");
             if (hm.ShowDialog() == DialogResult.OK) {
                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + killamsg);
             }
@@ -868,7 +855,7 @@ namespace Shion.OperPlugin {
         /// Prompts for a single target and kills it with banpmflood.
         /// </summary>
         private void KillPMSpamO_Click(object sender, EventArgs e) {
-            GetDialog hm = new GetDialog("Nick/Hostmask:");
+            using GetDialog hm = new GetDialog("Nick/Hostmask:");
             if (hm.ShowDialog() == DialogResult.OK) {
                     ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + banpmflood);
             }
@@ -878,7 +865,7 @@ namespace Shion.OperPlugin {
         /// Prompts for a single target and kills it with banspeech.
         /// </summary>
         private void KillHatespeechO_Click(object sender, EventArgs e) {
-            GetDialog hm = new GetDialog("Nick/Hostmask:");
+            using GetDialog hm = new GetDialog("Nick/Hostmask:");
             if (hm.ShowDialog() == DialogResult.OK) {
                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + banspeech);
             }
@@ -888,7 +875,7 @@ namespace Shion.OperPlugin {
         /// Prompts for a single target and kills it with banevasion.
         /// </summary>
         private void KillBanEvasionO_Click(object sender, EventArgs e) {
-            GetDialog hm = new GetDialog("Nick/Hostmask:");
+            using GetDialog hm = new GetDialog("Nick/Hostmask:");
             if (hm.ShowDialog() == DialogResult.OK) {
                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + banevasion);
             }
@@ -898,7 +885,7 @@ namespace Shion.OperPlugin {
         /// Prompts for a single target and kills it with banattitude.
         /// </summary>
         private void KillAttitudeO_Click(object sender, EventArgs e) {
-            GetDialog hm = new GetDialog("Nick/Hostmask:");
+            using GetDialog hm = new GetDialog("Nick/Hostmask:");
             if (hm.ShowDialog() == DialogResult.OK) {
                   ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + banattitude);
             }
@@ -909,7 +896,7 @@ namespace Shion.OperPlugin {
         /// Prompts for a single target and kills it with banspambot.
         /// </summary>
         private void KillSpamBotsTrojansO_Click(object sender, EventArgs e) {
-            GetDialog hm = new GetDialog("Nick/Hostmask:");
+            using GetDialog hm = new GetDialog("Nick/Hostmask:");
             if (hm.ShowDialog() == DialogResult.OK) {
                     ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + banspambot);
             }
@@ -920,7 +907,7 @@ namespace Shion.OperPlugin {
         /// Prompts for a single target and kills it with banflood.
         /// </summary>
         private void KillFloodO_Click(object sender, EventArgs e) {
-            GetDialog hm = new GetDialog("Nick/Hostmask:");
+            using GetDialog hm = new GetDialog("Nick/Hostmask:");
             if (hm.ShowDialog() == DialogResult.OK) {
                     ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + banflood);
             }
@@ -934,7 +921,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void chgIdent_Click(object sender, EventArgs e)
         {
-            GetDialog chgid = new GetDialog("nick and ident <Example:Bubba NotBubba>");
+            using GetDialog chgid = new GetDialog("nick and ident <Example:Bubba NotBubba>");
             if (chgid.ShowDialog() == DialogResult.OK)
             {
                 ((IrcConnection)em.Clients[em.activeServer]).WriteLine("chgident " + chgid.Answer);
@@ -947,7 +934,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void chgname_Click(object sender, EventArgs e)
         {
-            GetDialog chgn = new GetDialog("nick and name <Example:Bubba TechAdmin on SomeNet>");
+            using GetDialog chgn = new GetDialog("nick and name <Example:Bubba TechAdmin on SomeNet>");
             if (chgn.ShowDialog() == DialogResult.OK)
             {
                 ((IrcConnection)em.Clients[em.activeServer]).WriteLine("chgname " + chgn.Answer);
@@ -961,7 +948,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void CHGhost_Click(object sender, EventArgs e)
         {
-            GetDialog chgh = new GetDialog("nick and newhost <Example:Bubba code.slashdot.org>");
+            using GetDialog chgh = new GetDialog("nick and newhost <Example:Bubba code.slashdot.org>");
             if (chgh.ShowDialog() == DialogResult.OK)
             {
                 ((IrcConnection)em.Clients[em.activeServer]).WriteLine("chghost " + chgh.Answer);
@@ -974,7 +961,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void SetIdent_Click(object sender, EventArgs e)
         {
-            GetDialog seti = new GetDialog("new ident <Example:Bubba>");
+            using GetDialog seti = new GetDialog("new ident <Example:Bubba>");
             if (seti.ShowDialog() == DialogResult.OK)
             {
                 ((IrcConnection)em.Clients[em.activeServer]).WriteLine("setident " + seti.Answer);
@@ -987,7 +974,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void SetHost_Click(object sender, EventArgs e)
         {
-            GetDialog seth = new GetDialog("Set Host");
+            using GetDialog seth = new GetDialog("Set Host");
             if (seth.ShowDialog() == DialogResult.OK)
             {
                 ((IrcConnection)em.Clients[em.activeServer]).WriteLine("sethost " + seth.Answer);
