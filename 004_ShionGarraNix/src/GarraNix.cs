@@ -148,7 +148,7 @@ namespace Shion.GarraNix
         private void CustomKick_Click(object sender, EventArgs e)
         {
                 // The reason is asked for once and used for every selected nick.
-                GetDialog Kick = new GetDialog("Enter the reason for the kick:");
+                using GetDialog Kick = new GetDialog("Enter the reason for the kick:");
                 if (Kick.ShowDialog() == DialogResult.OK)
                 {
                     // If nothing is selected, the loop does nothing. Each selected nick gets its
@@ -163,7 +163,7 @@ namespace Shion.GarraNix
         private void CustomBan_Click(object sender, EventArgs e)
         {
             // The same reason is used for every selected nick, followed by the appeal text.
-            GetDialog Ban = new GetDialog("Enter the reason for the ban:");
+            using GetDialog Ban = new GetDialog("Enter the reason for the ban:");
             if (Ban.ShowDialog() == DialogResult.OK)
             {
                 // For each nick, the ban is set first and then the reason is sent privately to
@@ -313,7 +313,7 @@ namespace Shion.GarraNix
         private void SilenceCustom_Click(object sender, EventArgs e)
         {
             // The silence text names 15 minutes, so a custom time sends no text.
-            GetDialog Minutes = new GetDialog("Enter the number of minutes to silence for:");
+            using GetDialog Minutes = new GetDialog("Enter the number of minutes to silence for:");
             int minutes;
             if (Minutes.ShowDialog() == DialogResult.OK && int.TryParse(Minutes.Answer, out minutes))
             {
@@ -344,47 +344,55 @@ namespace Shion.GarraNix
 
         /// <summary>
         /// The warn handlers post to the channel, not privately, and prefix the text with the nick
-        /// so that user is highlighted. They need at least one selected nick, and only the first
+        /// so that user is highlighted. With no nick selected they send nothing, and only the first
         /// one selected is named.
         /// </summary>
         private void BadAttitude_Click(object sender, EventArgs e)
         {
-            (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + badAttitude);
+            if (em.NickListView.SelectedItems.Count > 0)
+                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + badAttitude);
         }
 
         private void PersonalAttacks_Click(object sender, EventArgs e)
         {
-            (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + attack);
+            if (em.NickListView.SelectedItems.Count > 0)
+                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + attack);
         }
 
         private void BadLanguage_Click(object sender, EventArgs e)
         {
-            (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + language);
+            if (em.NickListView.SelectedItems.Count > 0)
+                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + language);
         }
 
         private void ChangeNick_Click(object sender, EventArgs e)
         {
-            (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + badNick);
+            if (em.NickListView.SelectedItems.Count > 0)
+                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + badNick);
         }
 
         private void NoPms_Click(object sender, EventArgs e)
         {
-            (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + nopms);
+            if (em.NickListView.SelectedItems.Count > 0)
+                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + nopms);
         }
 
         private void NoSpam_Click(object sender, EventArgs e)
         {
-            (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + noSpam);
+            if (em.NickListView.SelectedItems.Count > 0)
+                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + noSpam);
         }
 
         private void NoCaps_Click(object sender, EventArgs e)
         {
-            (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + nocaps);
+            if (em.NickListView.SelectedItems.Count > 0)
+                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + nocaps);
         }
 
         private void EnglishOnly_Click(object sender, EventArgs e)
         {
-            (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + englishonly);
+            if (em.NickListView.SelectedItems.Count > 0)
+                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + englishonly);
         }
 
         /// <summary>
