@@ -82,7 +82,7 @@ namespace Shion.Tests
                     "function on_whois() Shion_SendRaw('testserver', 'WHOIS') end", new List<string>());
                 string path = Path.Combine(Path.GetTempPath(), "second-" + System.Guid.NewGuid() + ".lua");
                 Alias load = em.Aliases["loadluascript"];
-                File.WriteAllText(path, "function on_load( end");
+                File.WriteAllText(path, "function on_load() Shion_OnHook('TEXT:^second ping', 'second_pong') Shion_SendRaw('elsewhere', 'x') end");
                 Assert.ThrowsAny<System.Exception>(() => load.Execute(("/exe loadluascript second " + path).Split(' '), null, em));
                 File.WriteAllText(path, "function on_load() Shion_OnHook('TEXT:^second ping', 'second_pong') end\n" +
                     "function second_pong() Shion_SendRaw('testserver', 'SECOND') end");
@@ -92,6 +92,22 @@ namespace Shion.Tests
                 Assert.Equal("SECOND", peer.ReadLine());
                 Assert.Equal("MAIN", peer.ReadLine());
                 Assert.Equal("WHOIS", peer.ReadLine());
+            }
+        }
+
+        [Fact]
+        public void AOneShotHookDehooksItselfWhileTheOthersRun()
+        {
+            using (IrcPeer peer = new IrcPeer())
+            {
+                ExtencibilityManager em = LoadScript(peer, "once",
+                    "function on_load() Shion_OnHook('TEXT:^once', 'once') Shion_OnHook('TEXT:!$', 'bang') end\n" +
+                    "function once() Shion_DeHook('TEXT:^once') Shion_SendRaw('testserver', 'ONCE') end\n" +
+                    "function bang() Shion_SendRaw('testserver', 'BANG') end", new List<string>());
+                Deliver(em, ":bob!b@h PRIVMSG #shion :once!", ":bob!b@h PRIVMSG #shion :once!");
+                Assert.Equal("ONCE", peer.ReadLine());
+                Assert.Equal("BANG", peer.ReadLine());
+                Assert.Equal("BANG", peer.ReadLine());
             }
         }
     }

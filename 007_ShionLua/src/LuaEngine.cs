@@ -47,17 +47,21 @@ namespace Shion.Lua
                 throw new Exception("Missing Name Attribute");
 
             // Adding is done before the script runs, so a duplicate name throws and leaves the
-            // first entry in place. If on_load fails, the name is taken out again.
+            // first entry in place. If on_load fails, the name is taken out again and the hooks
+            // are as they were before.
             LuaScripts.Add(name, File.ReadAllText(fileName));
+            Dictionary<string, string> hooks = new Dictionary<string, string>(On);
             // Each call builds a new interpreter, so Lua globals set during on_load are not kept
             // for later hooks. Only the script text in LuaScripts carries over.
             try
             {
-                TheLuaHook.GetLuaEngine(null).DoString(LuaScripts[name] + Environment.NewLine + "on_load()");
+                using (LuaInterface.Lua lua = TheLuaHook.GetLuaEngine(null))
+                    lua.DoString(LuaScripts[name] + Environment.NewLine + "on_load()");
             }
             catch
             {
                 LuaScripts.Remove(name);
+                On = hooks;
                 throw;
             }
         }
@@ -65,7 +69,8 @@ namespace Shion.Lua
         {
             // Runs the script again so that on_unload is defined before it is called. An unknown
             // name throws here and nothing is removed.
-            TheLuaHook.GetLuaEngine(null).DoString(LuaScripts[name] + Environment.NewLine + "on_unload()");
+            using (LuaInterface.Lua lua = TheLuaHook.GetLuaEngine(null))
+                lua.DoString(LuaScripts[name] + Environment.NewLine + "on_unload()");
             LuaScripts.Remove(name);
         }
         // Aliases
@@ -150,7 +155,7 @@ namespace Shion.Lua
             foreach (KeyValuePair<string, string> p in Plugin.engine.LuaScripts)
             {
 
-                foreach (KeyValuePair<string, string> k in Plugin.engine.On)
+                foreach (KeyValuePair<string, string> k in Plugin.engine.On.ToList())
                 {
                     string[] loc = k.Key.Split(':');
                     // A hook key has the form "KIND:pattern", for example "RAW:^37[256]$". A key
@@ -165,7 +170,8 @@ namespace Shion.Lua
                             // whole script text is re-run, then the hook function is called where
                             // that script defines it. Code at a script's top level runs again
                             // each time.
-                            Plugin.engine.TheLuaHook.GetLuaEngine(null).DoString(p.Value + Environment.NewLine + "if " + k.Value + " then " + k.Value + "() end");
+                            using (LuaInterface.Lua lua = Plugin.engine.TheLuaHook.GetLuaEngine(null))
+                                lua.DoString(p.Value + Environment.NewLine + "if " + k.Value + " then " + k.Value + "() end");
                         }
                     }
                 }
@@ -179,7 +185,7 @@ namespace Shion.Lua
                 foreach (KeyValuePair<string, string> p in Plugin.engine.LuaScripts)
                 {
 
-                    foreach (KeyValuePair<string, string> k in Plugin.engine.On)
+                    foreach (KeyValuePair<string, string> k in Plugin.engine.On.ToList())
                     {
                         string[] loc = k.Key.Split(':');
                         if (loc[0] == "TEXT")
@@ -188,7 +194,8 @@ namespace Shion.Lua
                             {
                                 // The alias variables become Lua globals, but only for message and
                                 // notice hooks. Raw hooks get no variables.
-                                Plugin.engine.TheLuaHook.GetLuaEngine(vars).DoString(p.Value + Environment.NewLine + "if " + k.Value + " then " + k.Value + "() end");
+                                using (LuaInterface.Lua lua = Plugin.engine.TheLuaHook.GetLuaEngine(vars))
+                                    lua.DoString(p.Value + Environment.NewLine + "if " + k.Value + " then " + k.Value + "() end");
                             }
                         }
                     }
@@ -199,14 +206,15 @@ namespace Shion.Lua
                 foreach (KeyValuePair<string, string> p in Plugin.engine.LuaScripts)
                 {
 
-                    foreach (KeyValuePair<string, string> k in Plugin.engine.On)
+                    foreach (KeyValuePair<string, string> k in Plugin.engine.On.ToList())
                     {
                         string[] loc = k.Key.Split(':');
                         if (loc[0] == "NOTICE")
                         {
                             if (Regex.IsMatch(ea.Data.Message, loc[1]))
                             {
-                                Plugin.engine.TheLuaHook.GetLuaEngine(vars).DoString(p.Value + Environment.NewLine + "if " + k.Value + " then " + k.Value + "() end");
+                                using (LuaInterface.Lua lua = Plugin.engine.TheLuaHook.GetLuaEngine(vars))
+                                    lua.DoString(p.Value + Environment.NewLine + "if " + k.Value + " then " + k.Value + "() end");
                             }
                         }
                     }

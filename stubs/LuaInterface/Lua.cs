@@ -6,7 +6,7 @@ using MoonSharp.Interpreter;
 
 namespace LuaInterface
 {
-    public class Lua
+    public class Lua : System.IDisposable
     {
         private readonly Script script = new Script();
 
@@ -40,6 +40,13 @@ namespace LuaInterface
         public void DoString(string chunk)
         {
             script.DoString(chunk);
+        }
+
+        /// <summary>
+        /// Closes the interpreter, as the binding's Lua does; MoonSharp's holds nothing native.
+        /// </summary>
+        public void Dispose()
+        {
         }
     }
 }
