@@ -85,7 +85,8 @@ namespace SOLVINIX.Web
 
         public bool GetQuoteText(out string content)
         {
-            // At the end of the input there is no quote, so an unclosed body is reported as unrecognized.
+            // At the end of the input there is no quote, so an unclosed body is reported as
+            // unrecognized.
             char quotSign = EOC ? '\0' : L(0);
 
             if (quotSign != '"' && quotSign != '\'')

@@ -22,7 +22,8 @@ namespace SelraBex.Shion
         private static string SpanCleaner(string line)
         {
             string retval = line;
-            // Each run of opening spans and the text after it is closed once, a span for each opening.
+            // Each run of opening spans and the text after it is closed once, a span for each
+            // opening.
             Regex regex = new Regex("(<span class=\"(?<class>[^\\s\"]+)\">)+(?<actualText>[^<]+)");
             retval = regex.Replace(retval, match => match.Value + string.Concat(Enumerable.Repeat("</span>", match.Groups["class"].Captures.Count)));
             return retval;

@@ -454,7 +454,8 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void stats_Click(object sender, EventArgs e)
         {
-            using (Stats stats = new Stats(em)) stats.ShowDialog();
+            using Stats stats = new Stats(em);
+            stats.ShowDialog();
         }
 
         /// <summary>
