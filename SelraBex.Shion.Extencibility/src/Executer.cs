@@ -20,27 +20,27 @@ namespace SelraBex.Shion.Extencibility
             {
                 // Substring(4) drops "/me " as a fixed width, so "/me waves" sends "waves".
                 case "me":
-                    ((IrcCommands)em.Clients[server]).SendMessage(SendType.Action, em.activeChannel, command.Substring(4));
+                    em.Clients[server].SendMessage(SendType.Action, em.activeChannel, command.Substring(4));
                     return;
 
                 // The text is every word after the name and the target: "/msg bob hi there" gives
                 // "hi there", and "/msg bob" an empty text.
                 case "msg":
-                    ((IrcCommands)em.Clients[server]).SendMessage(SendType.Message, parse[1],
+                    em.Clients[server].SendMessage(SendType.Message, parse[1],
                         string.Join(" ", parse, 2, parse.Length - 2));
                     return;
 
                 case "join":
-                    ((IrcCommands)em.Clients[server]).RfcJoin(parse[1]);
+                    em.Clients[server].RfcJoin(parse[1]);
                     return;
 
                 case "raw":
-                    ((IrcConnection)em.Clients[server]).WriteLine(command.Substring(parse[0].Length + 1));
+                    em.Clients[server].WriteLine(command.Substring(parse[0].Length + 1));
                     return;
 
                 case "cycle":
-                    ((IrcCommands)em.Clients[server]).RfcPart(em.activeChannel, "Boing!");
-                    ((IrcCommands)em.Clients[server]).RfcJoin(em.activeChannel);
+                    em.Clients[server].RfcPart(em.activeChannel, "Boing!");
+                    em.Clients[server].RfcJoin(em.activeChannel);
                     return;
 
                 case "load":
@@ -76,7 +76,7 @@ namespace SelraBex.Shion.Extencibility
                 // An unknown command goes to the server as a raw line with only its prefix
                 // removed.
                 default:
-                    ((IrcConnection)em.Clients[server]).WriteLine(command.Remove(0, 1));
+                    em.Clients[server].WriteLine(command.Remove(0, 1));
                     return;
             }
         }

@@ -77,37 +77,37 @@ namespace Shion.BasicChannelAdminCommands
         private void devop_Click(object sender, EventArgs e)
         {
             foreach (ListViewItem nick in em.NickListView.SelectedItems)
-                ((IrcCommands)em.Clients[em.activeServer]).Devoice(em.activeChannel, nick.Text);
+                em.Clients[em.activeServer].Devoice(em.activeChannel, nick.Text);
         }
 
         private void vop_Click(object sender, EventArgs e)
         {
             foreach (ListViewItem nick in em.NickListView.SelectedItems)
-                ((IrcCommands)em.Clients[em.activeServer]).Voice(em.activeChannel, nick.Text);
+                em.Clients[em.activeServer].Voice(em.activeChannel, nick.Text);
         }
 
         private void dehop_Click(object sender, EventArgs e)
         {
             foreach (ListViewItem nick in em.NickListView.SelectedItems)
-                ((IrcCommands)em.Clients[em.activeServer]).Dehalfop(em.activeChannel, nick.Text);
+                em.Clients[em.activeServer].Dehalfop(em.activeChannel, nick.Text);
         }
 
         private void hop_Click(object sender, EventArgs e)
         {
             foreach (ListViewItem nick in em.NickListView.SelectedItems)
-                ((IrcCommands)em.Clients[em.activeServer]).Halfop(em.activeChannel, nick.Text, Priority.High);
+                em.Clients[em.activeServer].Halfop(em.activeChannel, nick.Text, Priority.High);
         }
 
         private void deop_Click(object sender, EventArgs e)
         {
             foreach (ListViewItem nick in em.NickListView.SelectedItems)
-                ((IrcCommands)em.Clients[em.activeServer]).Deop(em.activeChannel, nick.Text);
+                em.Clients[em.activeServer].Deop(em.activeChannel, nick.Text);
         }
 
         private void op_Click(object sender, EventArgs e)
         {
             foreach (ListViewItem nick in em.NickListView.SelectedItems)
-                ((IrcCommands)em.Clients[em.activeServer]).Op(em.activeChannel, nick.Text);
+                em.Clients[em.activeServer].Op(em.activeChannel, nick.Text);
         }
 
         private void kickwhy_Click(object sender, EventArgs e)
@@ -115,13 +115,13 @@ namespace Shion.BasicChannelAdminCommands
             GetDialog why = new GetDialog("Enter the reason for the kick:");
             if (why.ShowDialog() == DialogResult.OK)
                 foreach (ListViewItem nick in em.NickListView.SelectedItems)
-                    ((IrcCommands)em.Clients[em.activeServer]).RfcKick(em.activeChannel, nick.Text, why.Answer);
+                    em.Clients[em.activeServer].RfcKick(em.activeChannel, nick.Text, why.Answer);
         }
 
         private void kick_Click(object sender, EventArgs e)
         {
             foreach (ListViewItem nick in em.NickListView.SelectedItems)
-                ((IrcCommands)em.Clients[em.activeServer]).RfcKick(em.activeChannel, nick.Text);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, nick.Text);
         }
 
         private void bankickwhy_Click(object sender, EventArgs e)
@@ -130,8 +130,8 @@ namespace Shion.BasicChannelAdminCommands
             if (why.ShowDialog() == DialogResult.OK)
                 foreach (ListViewItem nick in em.NickListView.SelectedItems)
                 {
-                    ((IrcCommands)em.Clients[em.activeServer]).Ban(em.activeChannel, em.Address(em.activeServer, nick.Text, 1));
-                    ((IrcCommands)em.Clients[em.activeServer]).RfcKick(em.activeChannel, nick.Text, why.Answer);
+                    em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, nick.Text, 1));
+                    em.Clients[em.activeServer].RfcKick(em.activeChannel, nick.Text, why.Answer);
                 }
         }
 
@@ -139,15 +139,15 @@ namespace Shion.BasicChannelAdminCommands
         {
             foreach (ListViewItem nick in em.NickListView.SelectedItems)
             {
-                ((IrcCommands)em.Clients[em.activeServer]).Ban(em.activeChannel, em.Address(em.activeServer, nick.Text, 1));
-                ((IrcCommands)em.Clients[em.activeServer]).RfcKick(em.activeChannel, nick.Text);
+                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, nick.Text, 1));
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, nick.Text);
             }
         }
 
         private void ban_Click(object sender, EventArgs e)
         {
             foreach (ListViewItem nick in em.NickListView.SelectedItems)
-                ((IrcCommands)em.Clients[em.activeServer]).Ban(em.activeChannel, em.Address(em.activeServer, nick.Text, 1));
+                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, nick.Text, 1));
         }
     }
 }

@@ -155,7 +155,7 @@ namespace Shion.GarraNix
                     // own KICK with the same reason.
                     foreach (ListViewItem People in em.NickListView.SelectedItems)
                     {
-                        (em.Clients[em.activeServer] as IrcCommands).RfcKick(em.activeChannel, People.Text, Kick.Answer);
+                        em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, Kick.Answer);
                     }
                 }
         }
@@ -170,8 +170,8 @@ namespace Shion.GarraNix
                 // that nick, not to the channel.
                 foreach (ListViewItem People in em.NickListView.SelectedItems)
                 {
-                    (em.Clients[em.activeServer] as IrcCommands).Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
-                    (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + Ban.Answer + " " + appeal);
+                    em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
+                    em.Clients[em.activeServer].SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + Ban.Answer + " " + appeal);
                 }
             }
         }
@@ -184,8 +184,8 @@ namespace Shion.GarraNix
         {
             foreach (ListViewItem People in em.NickListView.SelectedItems)
             {
-                (em.Clients[em.activeServer] as IrcCommands).Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
-                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + attack + " " + appeal);
+                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
+                em.Clients[em.activeServer].SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + attack + " " + appeal);
             }
         }
 
@@ -193,8 +193,8 @@ namespace Shion.GarraNix
         {
             foreach (ListViewItem People in em.NickListView.SelectedItems)
             {
-                (em.Clients[em.activeServer] as IrcCommands).Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
-                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + language + " " + appeal);
+                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
+                em.Clients[em.activeServer].SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + language + " " + appeal);
             }
         }
 
@@ -202,8 +202,8 @@ namespace Shion.GarraNix
         {
             foreach (ListViewItem People in em.NickListView.SelectedItems)
             {
-                (em.Clients[em.activeServer] as IrcCommands).Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
-                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + noSpam + " " + appeal);
+                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
+                em.Clients[em.activeServer].SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + noSpam + " " + appeal);
             }
         }
 
@@ -211,8 +211,8 @@ namespace Shion.GarraNix
         {
             foreach (ListViewItem People in em.NickListView.SelectedItems)
             {
-                (em.Clients[em.activeServer] as IrcCommands).Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
-                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + nohatespeech + " " + appeal);
+                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
+                em.Clients[em.activeServer].SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + nohatespeech + " " + appeal);
             }
         }
 
@@ -220,8 +220,8 @@ namespace Shion.GarraNix
         {
             foreach (ListViewItem People in em.NickListView.SelectedItems)
             {
-                (em.Clients[em.activeServer] as IrcCommands).Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
-                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + floodingislame + " " + appeal);
+                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
+                em.Clients[em.activeServer].SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + floodingislame + " " + appeal);
             }
         }
 
@@ -229,8 +229,8 @@ namespace Shion.GarraNix
         {
             foreach (ListViewItem People in em.NickListView.SelectedItems)
             {
-                (em.Clients[em.activeServer] as IrcCommands).Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
-                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + badAttitude + " " + appeal);
+                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
+                em.Clients[em.activeServer].SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + badAttitude + " " + appeal);
             }
         }
 
@@ -242,7 +242,7 @@ namespace Shion.GarraNix
         {
             foreach (ListViewItem People in em.NickListView.SelectedItems)
             {
-                (em.Clients[em.activeServer] as IrcCommands).RfcKick(em.activeChannel, People.Text, attack);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, attack);
             }
         }
 
@@ -250,7 +250,7 @@ namespace Shion.GarraNix
         {
             foreach (ListViewItem People in em.NickListView.SelectedItems)
             {
-                (em.Clients[em.activeServer] as IrcCommands).RfcKick(em.activeChannel, People.Text, language);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, language);
             }
         }
 
@@ -258,7 +258,7 @@ namespace Shion.GarraNix
         {
             foreach (ListViewItem People in em.NickListView.SelectedItems)
             {
-                (em.Clients[em.activeServer] as IrcCommands).RfcKick(em.activeChannel, People.Text, badNick);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, badNick);
             }
         }
 
@@ -266,7 +266,7 @@ namespace Shion.GarraNix
         {
             foreach (ListViewItem People in em.NickListView.SelectedItems)
             {
-                (em.Clients[em.activeServer] as IrcCommands).RfcKick(em.activeChannel, People.Text, noSpam);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, noSpam);
             }
         }
 
@@ -274,7 +274,7 @@ namespace Shion.GarraNix
         {
             foreach (ListViewItem People in em.NickListView.SelectedItems)
             {
-                (em.Clients[em.activeServer] as IrcCommands).RfcKick(em.activeChannel, People.Text);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text);
             }
         }
 
@@ -282,7 +282,7 @@ namespace Shion.GarraNix
         {
             foreach (ListViewItem People in em.NickListView.SelectedItems)
             {
-                (em.Clients[em.activeServer] as IrcCommands).RfcKick(em.activeChannel, People.Text, nopms);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, nopms);
             }
         }
 
@@ -290,7 +290,7 @@ namespace Shion.GarraNix
         {
             foreach (ListViewItem People in em.NickListView.SelectedItems)
             {
-                (em.Clients[em.activeServer] as IrcCommands).RfcKick(em.activeChannel, People.Text, nohatespeech);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, nohatespeech);
             }
         }
 
@@ -298,7 +298,7 @@ namespace Shion.GarraNix
         {
             foreach (ListViewItem People in em.NickListView.SelectedItems)
             {
-                (em.Clients[em.activeServer] as IrcCommands).RfcKick(em.activeChannel, People.Text, floodingislame);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, floodingislame);
             }
         }
 
@@ -306,7 +306,7 @@ namespace Shion.GarraNix
         {
             foreach (ListViewItem People in em.NickListView.SelectedItems)
             {
-                (em.Clients[em.activeServer] as IrcCommands).RfcKick(em.activeChannel, People.Text, badAttitude);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, badAttitude);
             }
         }
 
@@ -335,9 +335,9 @@ namespace Shion.GarraNix
             foreach (ListViewItem People in em.NickListView.SelectedItems)
             {
                 string mask = em.Address(em.activeServer, People.Text, 2);
-                (em.Clients[em.activeServer] as IrcCommands).Ban(em.activeChannel, mask);
+                em.Clients[em.activeServer].Ban(em.activeChannel, mask);
                 if (text != null)
-                    (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, People.Text, text);
+                    em.Clients[em.activeServer].SendMessage(SendType.Message, People.Text, text);
                 new ShionTimer(em, "/mode " + em.activeChannel + " -b " + mask, 1, minutes * 60000);
             }
         }
@@ -350,49 +350,49 @@ namespace Shion.GarraNix
         private void BadAttitude_Click(object sender, EventArgs e)
         {
             if (em.NickListView.SelectedItems.Count > 0)
-                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + badAttitude);
+                em.Clients[em.activeServer].SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + badAttitude);
         }
 
         private void PersonalAttacks_Click(object sender, EventArgs e)
         {
             if (em.NickListView.SelectedItems.Count > 0)
-                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + attack);
+                em.Clients[em.activeServer].SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + attack);
         }
 
         private void BadLanguage_Click(object sender, EventArgs e)
         {
             if (em.NickListView.SelectedItems.Count > 0)
-                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + language);
+                em.Clients[em.activeServer].SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + language);
         }
 
         private void ChangeNick_Click(object sender, EventArgs e)
         {
             if (em.NickListView.SelectedItems.Count > 0)
-                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + badNick);
+                em.Clients[em.activeServer].SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + badNick);
         }
 
         private void NoPms_Click(object sender, EventArgs e)
         {
             if (em.NickListView.SelectedItems.Count > 0)
-                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + nopms);
+                em.Clients[em.activeServer].SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + nopms);
         }
 
         private void NoSpam_Click(object sender, EventArgs e)
         {
             if (em.NickListView.SelectedItems.Count > 0)
-                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + noSpam);
+                em.Clients[em.activeServer].SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + noSpam);
         }
 
         private void NoCaps_Click(object sender, EventArgs e)
         {
             if (em.NickListView.SelectedItems.Count > 0)
-                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + nocaps);
+                em.Clients[em.activeServer].SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + nocaps);
         }
 
         private void EnglishOnly_Click(object sender, EventArgs e)
         {
             if (em.NickListView.SelectedItems.Count > 0)
-                (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + englishonly);
+                em.Clients[em.activeServer].SendMessage(SendType.Message, em.activeChannel, em.NickListView.SelectedItems[0].Text + " " + englishonly);
         }
 
         /// <summary>
@@ -401,13 +401,13 @@ namespace Shion.GarraNix
         /// </summary>
         private void BotPolicy_Click(object sender, EventArgs e)
         {
-            (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, bots1);
-            (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, bots2);
+            em.Clients[em.activeServer].SendMessage(SendType.Message, em.activeChannel, bots1);
+            em.Clients[em.activeServer].SendMessage(SendType.Message, em.activeChannel, bots2);
         }
 
         private void ServerList_Click(object sender, EventArgs e)
         {
-            (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, serverslist);
+            em.Clients[em.activeServer].SendMessage(SendType.Message, em.activeChannel, serverslist);
         }
 
         
@@ -418,7 +418,7 @@ namespace Shion.GarraNix
         /// </summary>
         private void howtopmunregistered_Click(object sender, EventArgs e)
         {
-            (em.Clients[em.activeServer] as IrcCommands).SendMessage(SendType.Message, em.activeChannel, howtopmunreg);
+            em.Clients[em.activeServer].SendMessage(SendType.Message, em.activeChannel, howtopmunreg);
         }
 
         /// <summary>

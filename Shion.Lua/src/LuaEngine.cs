@@ -136,7 +136,7 @@ namespace Shion.Lua
         }
         public void Shion_SendMessage(string server, string channel, string message)
         {
-            ((IrcCommands)ex.Clients[server]).SendMessage(SendType.Message, channel, message);
+            ex.Clients[server].SendMessage(SendType.Message, channel, message);
         }
         public void Shion_Echo(string server, string message)
         {
@@ -144,7 +144,7 @@ namespace Shion.Lua
         }
         public void Shion_SendRaw(string server, string raw)
         {
-            ((IrcConnection)ex.Clients[server]).WriteLine(raw);
+            ex.Clients[server].WriteLine(raw);
         }
     }
     // OnCommands

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using SelraBex.Shion.Extencibility;
-using SelraBex.Shion.Agent;
 
 namespace Shion.OperPlugin {
     public class OperScript {
@@ -483,7 +482,7 @@ namespace Shion.OperPlugin {
             {
                 foreach (ListViewItem item in em.NickListView.SelectedItems)
                 {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine(tag[0] + " " + item.Text + " " + time.Answer + " " + reason);
+                    em.Clients[em.activeServer].WriteLine(tag[0] + " " + item.Text + " " + time.Answer + " " + reason);
                 }
             }
         }
@@ -499,7 +498,7 @@ namespace Shion.OperPlugin {
             using GetDialog time = new GetDialog(tag[0] + " Time (2w,3d,60m,30s):");
             if (reason != null && hm.ShowDialog() == DialogResult.OK && time.ShowDialog() == DialogResult.OK)
             {
-                ((IrcConnection)em.Clients[em.activeServer]).WriteLine(tag[0] + " " + hm.Answer + " " + time.Answer + " " + reason);
+                em.Clients[em.activeServer].WriteLine(tag[0] + " " + hm.Answer + " " + time.Answer + " " + reason);
             }
         }
 
@@ -524,7 +523,7 @@ namespace Shion.OperPlugin {
                     // per nick, all with the same time and reason.
                     foreach (ListViewItem item in em.NickListView.SelectedItems)
                     {
-                        ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + item.Text + " " + time.Answer + " " + shun.Answer);
+                        em.Clients[em.activeServer].WriteLine("shun " + item.Text + " " + time.Answer + " " + shun.Answer);
                     }
                 }
             }
@@ -541,7 +540,7 @@ namespace Shion.OperPlugin {
             {
                 foreach (ListViewItem item in em.NickListView.SelectedItems)
                 {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + item.Text + " " + time.Answer + " " + banpmflood);
+                    em.Clients[em.activeServer].WriteLine("shun " + item.Text + " " + time.Answer + " " + banpmflood);
                 }
             }
         }
@@ -556,7 +555,7 @@ namespace Shion.OperPlugin {
             {
                 foreach (ListViewItem item in em.NickListView.SelectedItems)
                 {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + item.Text + " " + time.Answer + " " + banspeech);
+                    em.Clients[em.activeServer].WriteLine("shun " + item.Text + " " + time.Answer + " " + banspeech);
                 }
             }
         }
@@ -571,7 +570,7 @@ namespace Shion.OperPlugin {
             {
                 foreach (ListViewItem item in em.NickListView.SelectedItems)
                 {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + item.Text + " " + time.Answer + " " + banevasion);
+                    em.Clients[em.activeServer].WriteLine("shun " + item.Text + " " + time.Answer + " " + banevasion);
                 }
             }
         }
@@ -586,7 +585,7 @@ namespace Shion.OperPlugin {
             {
                 foreach (ListViewItem item in em.NickListView.SelectedItems)
                 {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + item.Text + " " + time.Answer + " " + banattitude);
+                    em.Clients[em.activeServer].WriteLine("shun " + item.Text + " " + time.Answer + " " + banattitude);
                 }
             }
         }
@@ -601,7 +600,7 @@ namespace Shion.OperPlugin {
             {
                 foreach (ListViewItem item in em.NickListView.SelectedItems)
                 {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + item.Text + " " + time.Answer + " " + banspambot);
+                    em.Clients[em.activeServer].WriteLine("shun " + item.Text + " " + time.Answer + " " + banspambot);
                 }
             }
         }
@@ -616,7 +615,7 @@ namespace Shion.OperPlugin {
             {
                 foreach (ListViewItem item in em.NickListView.SelectedItems)
                 {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + item.Text + " " + time.Answer + " " + banflood);
+                    em.Clients[em.activeServer].WriteLine("shun " + item.Text + " " + time.Answer + " " + banflood);
                 }
             }
 
@@ -635,7 +634,7 @@ namespace Shion.OperPlugin {
             if (reason.ShowDialog() == DialogResult.OK) {
                 if (time.ShowDialog() == DialogResult.OK) {
                     if (hm.ShowDialog() == DialogResult.OK) {
-                        ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + reason.Answer);
+                        em.Clients[em.activeServer].WriteLine("shun " + hm.Answer + " " + time.Answer + " " + reason.Answer);
                     }
                 }
             }
@@ -649,7 +648,7 @@ namespace Shion.OperPlugin {
             using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (hm.ShowDialog() == DialogResult.OK) {
                 if (time.ShowDialog() == DialogResult.OK) {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banpmflood);
+                    em.Clients[em.activeServer].WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banpmflood);
                 }
             }
         }
@@ -662,7 +661,7 @@ namespace Shion.OperPlugin {
             using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (hm.ShowDialog() == DialogResult.OK) {
                 if (time.ShowDialog() == DialogResult.OK) {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banspeech);
+                    em.Clients[em.activeServer].WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banspeech);
                 }
             }
         }
@@ -675,7 +674,7 @@ namespace Shion.OperPlugin {
             using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (hm.ShowDialog() == DialogResult.OK) {
                 if (time.ShowDialog() == DialogResult.OK) {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banevasion);
+                    em.Clients[em.activeServer].WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banevasion);
                 }
             }
         }
@@ -688,7 +687,7 @@ namespace Shion.OperPlugin {
             using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (hm.ShowDialog() == DialogResult.OK) {
                 if (time.ShowDialog() == DialogResult.OK) {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banattitude);
+                    em.Clients[em.activeServer].WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banattitude);
                 }
             }
         }
@@ -701,7 +700,7 @@ namespace Shion.OperPlugin {
             using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (hm.ShowDialog() == DialogResult.OK) {
                 if (time.ShowDialog() == DialogResult.OK) {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banspambot);
+                    em.Clients[em.activeServer].WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banspambot);
                 }
             }
 
@@ -715,7 +714,7 @@ namespace Shion.OperPlugin {
             using GetDialog time = new GetDialog("Shun Time (2w,3d,60m,30s):");
             if (hm.ShowDialog() == DialogResult.OK) {
                 if (time.ShowDialog() == DialogResult.OK) {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banflood);
+                    em.Clients[em.activeServer].WriteLine("shun " + hm.Answer + " " + time.Answer + " " + banflood);
                 }
             }
 
@@ -731,7 +730,7 @@ namespace Shion.OperPlugin {
                 // The loop runs once per selected nick. With nothing selected, no line is sent
                 // even after OK.
                 foreach (ListViewItem item in em.NickListView.SelectedItems) {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + item.Text + " " + reason.Answer);
+                    em.Clients[em.activeServer].WriteLine("kill " + item.Text + " " + reason.Answer);
                 }
             }
         }
@@ -742,7 +741,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void KillProxiesH_Click(object sender, EventArgs e) {
             foreach (ListViewItem item in em.NickListView.SelectedItems) {
-                ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + item.Text + " " + banproxy);
+                em.Clients[em.activeServer].WriteLine("kill " + item.Text + " " + banproxy);
             }
         }
 
@@ -752,7 +751,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void KillAmsgH_Click(object sender, EventArgs e) {
             foreach (ListViewItem item in em.NickListView.SelectedItems) {
-                ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + item.Text + " " + killamsg);
+                em.Clients[em.activeServer].WriteLine("kill " + item.Text + " " + killamsg);
             }
         }
 
@@ -761,7 +760,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void KillPMSpamH_Click(object sender, EventArgs e) {
             foreach (ListViewItem item in em.NickListView.SelectedItems) {
-                ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + item.Text + " " + banpmflood);
+                em.Clients[em.activeServer].WriteLine("kill " + item.Text + " " + banpmflood);
             }
         }
 
@@ -770,7 +769,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void KillHatespeechH_Click(object sender, EventArgs e) {
             foreach (ListViewItem item in em.NickListView.SelectedItems) {
-                ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + item.Text + " " + banspeech);
+                em.Clients[em.activeServer].WriteLine("kill " + item.Text + " " + banspeech);
             }
         }
 
@@ -780,7 +779,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void KillBanEvasionH_Click(object sender, EventArgs e) {
             foreach (ListViewItem item in em.NickListView.SelectedItems) {
-                ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + item.Text + " " + banevasion);
+                em.Clients[em.activeServer].WriteLine("kill " + item.Text + " " + banevasion);
             }
         }
 
@@ -789,7 +788,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void KillAttitudeH_Click(object sender, EventArgs e) {
             foreach (ListViewItem item in em.NickListView.SelectedItems) {
-                ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + item.Text + " " + banattitude);
+                em.Clients[em.activeServer].WriteLine("kill " + item.Text + " " + banattitude);
             }
         }
 
@@ -798,7 +797,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void KillSpamBotsTrojansH_Click(object sender, EventArgs e) {
             foreach (ListViewItem item in em.NickListView.SelectedItems) {
-                ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + item.Text + " " + banspambot);
+                em.Clients[em.activeServer].WriteLine("kill " + item.Text + " " + banspambot);
             }
         }
 
@@ -807,7 +806,7 @@ namespace Shion.OperPlugin {
         /// </summary>
         private void KillFloodH_Click(object sender, EventArgs e) {
             foreach (ListViewItem item in em.NickListView.SelectedItems) {
-                ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + item.Text + " " + banflood);
+                em.Clients[em.activeServer].WriteLine("kill " + item.Text + " " + banflood);
             }
         }
 
@@ -824,7 +823,7 @@ namespace Shion.OperPlugin {
                 // this dialog.
                 using GetDialog hm = new GetDialog("Nick/Hostmask:");
                 if (hm.ShowDialog() == DialogResult.OK) {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + reason.Answer);
+                    em.Clients[em.activeServer].WriteLine("kill " + hm.Answer + " " + reason.Answer);
                 }
             }
             
@@ -836,7 +835,7 @@ namespace Shion.OperPlugin {
         private void KillProxiesO_Click(object sender, EventArgs e) {
             using GetDialog hm = new GetDialog("Nick/Hostmask:");
             if (hm.ShowDialog() == DialogResult.OK) {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + banproxy);
+                    em.Clients[em.activeServer].WriteLine("kill " + hm.Answer + " " + banproxy);
             }
 
         }
@@ -847,7 +846,7 @@ namespace Shion.OperPlugin {
         private void KillAmsgO_Click(object sender, EventArgs e) {
             using GetDialog hm = new GetDialog("Nick/Hostmask:");
             if (hm.ShowDialog() == DialogResult.OK) {
-                   ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + killamsg);
+                   em.Clients[em.activeServer].WriteLine("kill " + hm.Answer + " " + killamsg);
             }
 
         }
@@ -858,7 +857,7 @@ namespace Shion.OperPlugin {
         private void KillPMSpamO_Click(object sender, EventArgs e) {
             using GetDialog hm = new GetDialog("Nick/Hostmask:");
             if (hm.ShowDialog() == DialogResult.OK) {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + banpmflood);
+                    em.Clients[em.activeServer].WriteLine("kill " + hm.Answer + " " + banpmflood);
             }
         }
 
@@ -868,7 +867,7 @@ namespace Shion.OperPlugin {
         private void KillHatespeechO_Click(object sender, EventArgs e) {
             using GetDialog hm = new GetDialog("Nick/Hostmask:");
             if (hm.ShowDialog() == DialogResult.OK) {
-                   ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + banspeech);
+                   em.Clients[em.activeServer].WriteLine("kill " + hm.Answer + " " + banspeech);
             }
         }
 
@@ -878,7 +877,7 @@ namespace Shion.OperPlugin {
         private void KillBanEvasionO_Click(object sender, EventArgs e) {
             using GetDialog hm = new GetDialog("Nick/Hostmask:");
             if (hm.ShowDialog() == DialogResult.OK) {
-                   ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + banevasion);
+                   em.Clients[em.activeServer].WriteLine("kill " + hm.Answer + " " + banevasion);
             }
         }
 
@@ -888,7 +887,7 @@ namespace Shion.OperPlugin {
         private void KillAttitudeO_Click(object sender, EventArgs e) {
             using GetDialog hm = new GetDialog("Nick/Hostmask:");
             if (hm.ShowDialog() == DialogResult.OK) {
-                  ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + banattitude);
+                  em.Clients[em.activeServer].WriteLine("kill " + hm.Answer + " " + banattitude);
             }
 
         }
@@ -899,7 +898,7 @@ namespace Shion.OperPlugin {
         private void KillSpamBotsTrojansO_Click(object sender, EventArgs e) {
             using GetDialog hm = new GetDialog("Nick/Hostmask:");
             if (hm.ShowDialog() == DialogResult.OK) {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + banspambot);
+                    em.Clients[em.activeServer].WriteLine("kill " + hm.Answer + " " + banspambot);
             }
 
         }
@@ -910,7 +909,7 @@ namespace Shion.OperPlugin {
         private void KillFloodO_Click(object sender, EventArgs e) {
             using GetDialog hm = new GetDialog("Nick/Hostmask:");
             if (hm.ShowDialog() == DialogResult.OK) {
-                    ((IrcConnection)em.Clients[em.activeServer]).WriteLine("kill " + hm.Answer + " " + banflood);
+                    em.Clients[em.activeServer].WriteLine("kill " + hm.Answer + " " + banflood);
             }
 
         }
@@ -925,7 +924,7 @@ namespace Shion.OperPlugin {
             using GetDialog chgid = new GetDialog("nick and ident <Example:Bubba NotBubba>");
             if (chgid.ShowDialog() == DialogResult.OK)
             {
-                ((IrcConnection)em.Clients[em.activeServer]).WriteLine("chgident " + chgid.Answer);
+                em.Clients[em.activeServer].WriteLine("chgident " + chgid.Answer);
             }
         }
 
@@ -938,7 +937,7 @@ namespace Shion.OperPlugin {
             using GetDialog chgn = new GetDialog("nick and name <Example:Bubba TechAdmin on SomeNet>");
             if (chgn.ShowDialog() == DialogResult.OK)
             {
-                ((IrcConnection)em.Clients[em.activeServer]).WriteLine("chgname " + chgn.Answer);
+                em.Clients[em.activeServer].WriteLine("chgname " + chgn.Answer);
             }
 
         }
@@ -952,7 +951,7 @@ namespace Shion.OperPlugin {
             using GetDialog chgh = new GetDialog("nick and newhost <Example:Bubba code.slashdot.org>");
             if (chgh.ShowDialog() == DialogResult.OK)
             {
-                ((IrcConnection)em.Clients[em.activeServer]).WriteLine("chghost " + chgh.Answer);
+                em.Clients[em.activeServer].WriteLine("chghost " + chgh.Answer);
             }
         }
 
@@ -965,7 +964,7 @@ namespace Shion.OperPlugin {
             using GetDialog seti = new GetDialog("new ident <Example:Bubba>");
             if (seti.ShowDialog() == DialogResult.OK)
             {
-                ((IrcConnection)em.Clients[em.activeServer]).WriteLine("setident " + seti.Answer);
+                em.Clients[em.activeServer].WriteLine("setident " + seti.Answer);
             }
         }
 
@@ -978,7 +977,7 @@ namespace Shion.OperPlugin {
             using GetDialog seth = new GetDialog("Set Host");
             if (seth.ShowDialog() == DialogResult.OK)
             {
-                ((IrcConnection)em.Clients[em.activeServer]).WriteLine("sethost " + seth.Answer);
+                em.Clients[em.activeServer].WriteLine("sethost " + seth.Answer);
             }
         }
     }

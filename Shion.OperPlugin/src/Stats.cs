@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using SelraBex.Shion.Extencibility;
-using SelraBex.Shion.Agent;
 
 namespace Shion.OperPlugin
 {
@@ -44,7 +43,7 @@ namespace Shion.OperPlugin
 
         private void send_Click(object sender, EventArgs e)
         {
-            ((IrcConnection)em.Clients[em.activeServer]).WriteLine("STATS " + letter.Text);
+            em.Clients[em.activeServer].WriteLine("STATS " + letter.Text);
         }
     }
 }

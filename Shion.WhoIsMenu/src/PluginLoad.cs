@@ -2,7 +2,6 @@ using System;
 using SelraBex.Shion.Extencibility;
 using SelraBex.Shion;
 using System.Windows.Forms;
-using SelraBex.Shion.Agent;
 namespace Shion.WhoIsMenu
 {
     public class Plugin : IPlugin
@@ -48,7 +47,7 @@ namespace Shion.WhoIsMenu
             // text.
             try
             {
-                ((IrcCommands)em.Clients[em.activeServer]).RfcWhois(em.NickListView.SelectedItems[0].Text);
+                em.Clients[em.activeServer].RfcWhois(em.NickListView.SelectedItems[0].Text);
             }
             catch (ArgumentOutOfRangeException)
             {

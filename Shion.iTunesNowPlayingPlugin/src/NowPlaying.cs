@@ -12,8 +12,7 @@ namespace Shion.iTunesNowPlayingPlugin
         #region Alias Members
 
         /// <summary>
-        /// Both vars keys must be present, else the dictionary lookup throws; the active server's
-        /// client must be an IrcCommands.
+        /// Both vars keys must be present, else the dictionary lookup throws.
         /// </summary>
         public void Execute(string[] args, Dictionary<string, string> vars, ExtencibilityManager ex)
         {
@@ -23,7 +22,7 @@ namespace Shion.iTunesNowPlayingPlugin
             // cTrack is used without a null check, so with nothing playing this line can throw.
             // Time is the player's own length string, shown as given.
             string send = string.Format(str, cTrack.Name, cTrack.Artist, cTrack.Album, cTrack.Time, cTrack.PlayedCount);
-            ((IrcCommands)ex.Clients[vars["em.activeServer"]]).SendMessage(SendType.Action, vars["em.activeChannel"], send);
+            ex.Clients[vars["em.activeServer"]].SendMessage(SendType.Action, vars["em.activeChannel"], send);
         }
 
         #endregion
