@@ -44,9 +44,8 @@ namespace Shion.OperPlugin {
         public OperScript(ExtencibilityManager e) {
             em = e;
 
-            // Root of the tree. Its caption is "Oper Menu", even though the variable name suggests
-            // otherwise.
-            ToolStripMenuItem serverperfandinfo = new ToolStripMenuItem("Oper Menu");
+            // Root of the tree.
+            ToolStripMenuItem opermenu = new ToolStripMenuItem("Oper Menu");
 
             ToolStripMenuItem modesandchanges = new ToolStripMenuItem("Modes and Changes");
 
@@ -67,7 +66,7 @@ namespace Shion.OperPlugin {
             modesandchanges.DropDownItems.Add(chgname);
             modesandchanges.DropDownItems.Add(chgident);
 
-            serverperfandinfo.DropDownItems.Add(modesandchanges);
+            opermenu.DropDownItems.Add(modesandchanges);
 
 
             // UserKills holds one submenu per action. Each action has a "Hostmask" branch that
@@ -384,68 +383,68 @@ namespace Shion.OperPlugin {
             gzline.DropDownItems.Add(gzlineotherhostmask);
             userkills.DropDownItems.Add(gzline);
 
-            serverperfandinfo.DropDownItems.Add(userkills);
+            opermenu.DropDownItems.Add(userkills);
 
             ToolStripMenuItem stats = new ToolStripMenuItem("Stats");
             stats.Click += new EventHandler(stats_Click);
-            serverperfandinfo.DropDownItems.Add(stats);
+            opermenu.DropDownItems.Add(stats);
 
-            // Created with serverperfandinfo as its container. The wrappers below hang off this
+            // Created with opermenu as its container. The wrappers below hang off this
             // item and not off the ToolStripMenuItem directly.
-            ShionMenuItem rootsettingsMenu = new ShionMenuItem("Server Performance and Info", serverperfandinfo);
+            ShionMenuItem serverperfandinfo = new ShionMenuItem("Server Performance and Info", opermenu);
 
             // The command text is passed through as written, including the $$?=(...) segment that
             // holds the prompt caption.
-            ShionMenuItem trace = new ShionMenuItem(e, "Trace", "/trace $$?=(Server Name)", rootsettingsMenu);
-            ShionMenuItem lag = new ShionMenuItem(e, "Lag", "/lag $$?=(Server Name:)", rootsettingsMenu);
-            ShionMenuItem links = new ShionMenuItem(e, "Links", "/links", rootsettingsMenu);
-            ShionMenuItem version = new ShionMenuItem(e, "Version", "/version", rootsettingsMenu);
-            ShionMenuItem map = new ShionMenuItem(e, "Map", "/map", rootsettingsMenu);
-            ShionMenuItem rules = new ShionMenuItem(e, "Rules", "/rules", rootsettingsMenu);
+            ShionMenuItem trace = new ShionMenuItem(e, "Trace", "/trace $$?=(Server Name)", serverperfandinfo);
+            ShionMenuItem lag = new ShionMenuItem(e, "Lag", "/lag $$?=(Server Name:)", serverperfandinfo);
+            ShionMenuItem links = new ShionMenuItem(e, "Links", "/links", serverperfandinfo);
+            ShionMenuItem version = new ShionMenuItem(e, "Version", "/version", serverperfandinfo);
+            ShionMenuItem map = new ShionMenuItem(e, "Map", "/map", serverperfandinfo);
+            ShionMenuItem rules = new ShionMenuItem(e, "Rules", "/rules", serverperfandinfo);
 
-            ShionMenuItem adminlist = new ShionMenuItem(e, "AdminList", "/admin $$?=(Server Name)", rootsettingsMenu);
+            ShionMenuItem adminlist = new ShionMenuItem(e, "AdminList", "/admin $$?=(Server Name)", serverperfandinfo);
 
-            // Also created on serverperfandinfo, so it sits beside the UserKills and Stats entries
+            // Also created on opermenu, so it sits beside the UserKills and Stats entries
             // in the same menu.
-            ShionMenuItem usermode = new ShionMenuItem("UserMode", serverperfandinfo);
+            ShionMenuItem usermode = new ShionMenuItem("UserMode", opermenu);
             ShionMenuItem usermodes = new ShionMenuItem(e, "UserMode", "/helpop ?umodes", usermode);
             ShionMenuItem chanmodes = new ShionMenuItem(e, "ChannelMode", "/helpop ?chmodes", usermode);
 
 
-            ShionMenuItem serverperfandinfo2 = new ShionMenuItem("OperServ", serverperfandinfo);
+            ShionMenuItem operserv = new ShionMenuItem("OperServ", opermenu);
 
 
             // These commands go to operserv as private messages, so they depend on that services
             // nick existing on the network.
-            ShionMenuItem nsglobal = new ShionMenuItem(e, "GlobalMessage", "/msg operserv global $$?=(Message for all channels:)", serverperfandinfo2);
-            ShionMenuItem stats1 = new ShionMenuItem(e, "Stats", "/msg operserv stats", serverperfandinfo2);
-            ShionMenuItem oplist = new ShionMenuItem(e, "Op List", "/msg operserv oper list", serverperfandinfo2);
-            ShionMenuItem adminlist2 = new ShionMenuItem(e, "Admin List", "/msg operserv admin list", serverperfandinfo2);
+            ShionMenuItem nsglobal = new ShionMenuItem(e, "GlobalMessage", "/msg operserv global $$?=(Message for all channels:)", operserv);
+            ShionMenuItem stats1 = new ShionMenuItem(e, "Stats", "/msg operserv stats", operserv);
+            ShionMenuItem oplist = new ShionMenuItem(e, "Op List", "/msg operserv oper list", operserv);
+            ShionMenuItem adminlist2 = new ShionMenuItem(e, "Admin List", "/msg operserv admin list", operserv);
 
-            ShionMenuItem staff1 = new ShionMenuItem(e, "Staff", "/msg operserv staff", serverperfandinfo2);
+            ShionMenuItem staff1 = new ShionMenuItem(e, "Staff", "/msg operserv staff", operserv);
 
-            ShionMenuItem news = new ShionMenuItem("News", serverperfandinfo2);
+            ShionMenuItem news = new ShionMenuItem("News", operserv);
             // The prompt says only the last three items are sent. That limit is stated to the user
             // here and not enforced in this code.
             ShionMenuItem logonnews = new ShionMenuItem(e, "Logon News", "/msg operserv logonnews add $$?=(Enter Logon Msg:  Only the most recent 3 items will be sent.)", news);
             ShionMenuItem randomnews = new ShionMenuItem(e, "Random News", "/msg operserv randomnews add $$?=(Enter Random Entry Msg:)", news);
             ShionMenuItem opernews = new ShionMenuItem(e, "Oper News", "/msg operserv opernews add $$?=(Enter Oper News:  Only the most recent 3 items will be sent.)", news);
 
-            ShionMenuItem chankill = new ShionMenuItem(e, "Chankill (Akills all users on Chan)", "/msg operserv chankill $$?=(Enter Channel) $$?=(Enter Reason)", serverperfandinfo2);
+            ShionMenuItem chankill = new ShionMenuItem(e, "Chankill (Akills all users on Chan)", "/msg operserv chankill $$?=(Enter Channel) $$?=(Enter Reason)", operserv);
 
-            ShionMenuItem superadmin = new ShionMenuItem("SuperAdmin", serverperfandinfo2);
+            ShionMenuItem superadmin = new ShionMenuItem("SuperAdmin", operserv);
 
             ShionMenuItem suon = new ShionMenuItem(e, "On", "/msg operserv set superadmin on", superadmin);
             ShionMenuItem suoff = new ShionMenuItem(e, "Off", "/msg operserv set superadmin off", superadmin);
-            ShionMenuItem killclones = new ShionMenuItem(e, "Kill Clones", "/msg operserv killclones $$?=(Enter Nick:)", serverperfandinfo2);
+            ShionMenuItem killclones = new ShionMenuItem(e, "Kill Clones", "/msg operserv killclones $$?=(Enter Nick:)", operserv);
 
             // Three prompts fill three positional arguments in order: host, session count, reason.
             // The reason comes last so it can contain spaces.
-            ShionMenuItem se = new ShionMenuItem(e, "Session Exceptions", "/msg operserv exception add $$?=(Enter Host: Portion after @) $$?=(Enter # of Sessions:) $$?=(Enter Reason:)", serverperfandinfo2);
+            ShionMenuItem se = new ShionMenuItem(e, "Session Exceptions", "/msg operserv exception add $$?=(Enter Host: Portion after @) $$?=(Enter # of Sessions:) $$?=(Enter Reason:)", operserv);
 
             // Adding the root to NickMenu is the only step that makes any of the items above
             // reachable.
-            e.NickMenu.Items.Add(serverperfandinfo);
+            e.NickMenu.Items.Add(opermenu);
         }
 
         /// <summary>
