@@ -84,30 +84,26 @@ namespace SelraBex.Shion
             try
             {
                 string retval = line;
-                int number1 = 0;
-                int number2 = 0;
-                string regexP = @"\x03(?<group1>[0-9]{1,2}),(?<group2>[0-9]{1,2})";
-                string regexI = @"\x03(?<group1>[0-9]{1,2})";
-                foreach (var match in Regex.Matches(retval, regexP))
+                int color = 0;
+                int background = 0;
+                string colorAndBackgroundCode = @"\x03(?<group1>[0-9]{1,2}),(?<group2>[0-9]{1,2})";
+                string colorCode = @"\x03(?<group1>[0-9]{1,2})";
+                foreach (Match match in Regex.Matches(retval, colorAndBackgroundCode))
                 {
-                    Match temp = (Match)match;
-                    number1 = Convert.ToInt32(temp.Groups["group1"].ToString());
-                    number2 = Convert.ToInt32(temp.Groups["group2"].ToString());
-                    string intString = null;
-                    Regex digitGroup = new Regex(@"\x03(?<group1>[0-9]{1,2}),(?<group2>[0-9]{1,2})");
-                    intString = digitGroup.Replace(temp.Value, "<span class=\"color" + number1 + "\"><span class=\"background" + number2 + "\">");
-                    retval = digitGroup.Replace(retval, intString, 1);
+                    color = Convert.ToInt32(match.Groups["group1"].ToString());
+                    background = Convert.ToInt32(match.Groups["group2"].ToString());
+                    Regex digitGroup = new Regex(colorAndBackgroundCode);
+                    string spans = digitGroup.Replace(match.Value, "<span class=\"color" + color + "\"><span class=\"background" + background + "\">");
+                    retval = digitGroup.Replace(retval, spans, 1);
                 }
 
-                foreach (var match in Regex.Matches(retval, regexI))
+                foreach (Match match in Regex.Matches(retval, colorCode))
                 {
-                    Match temp = (Match)match;
-                    number1 = Convert.ToInt32(temp.Groups["group1"].ToString());
+                    color = Convert.ToInt32(match.Groups["group1"].ToString());
                     
-                    string intString = null;
-                    Regex digitGroup = new Regex(@"\x03(?<group1>[0-9]{1,2})");
-                    intString = digitGroup.Replace(temp.Value, "<span class=\"color" + number1 + "\">");
-                    retval = digitGroup.Replace(retval, intString, 1);
+                    Regex digitGroup = new Regex(colorCode);
+                    string spans = digitGroup.Replace(match.Value, "<span class=\"color" + color + "\">");
+                    retval = digitGroup.Replace(retval, spans, 1);
                 }
                 return retval;
             }
