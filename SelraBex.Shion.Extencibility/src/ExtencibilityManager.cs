@@ -180,13 +180,13 @@ namespace SelraBex.Shion.Extencibility
 			}
 		}
 
-		public Theme GetTheme(string p)
+		public Theme GetTheme(string name)
 		{
 			try
 			{
 				// An unknown name falls back to a new default Theme; that fallback is not added to
 				// Themes.
-				return Themes[p];
+				return Themes[name];
 			}
 			catch(KeyNotFoundException)
 			{
@@ -198,24 +198,20 @@ namespace SelraBex.Shion.Extencibility
 			string ClassName,
 			string MethodName, object[] args)
 		{
-			Assembly assemblyInstance;
-			object returnValue;
-
 			// Assembly.LoadFrom throws if the file is missing or is not a .NET assembly; nothing
 			// here catches it.
-			assemblyInstance = Assembly.LoadFrom(AssemblyName);
-			foreach (Type tpe in assemblyInstance.GetTypes())
+			Assembly assemblyInstance = Assembly.LoadFrom(AssemblyName);
+			foreach (Type type in assemblyInstance.GetTypes())
 			{
-				if (tpe.IsClass)
+				if (type.IsClass)
 				{
 					// The first class found whose full name ends in "." plus ClassName is used, so
 					// a class in the global namespace never matches.
-					if (tpe.FullName.EndsWith("." + ClassName))
+					if (type.FullName.EndsWith("." + ClassName))
 					{
-						object TypeInstance = Activator.CreateInstance(tpe);
-						returnValue = tpe.InvokeMember(MethodName, BindingFlags.InvokeMethod, null,
-						TypeInstance, args);
-						return returnValue;
+						object instance = Activator.CreateInstance(type);
+						return type.InvokeMember(MethodName, BindingFlags.InvokeMethod, null,
+						instance, args);
 					}
 				}
 

@@ -31,16 +31,16 @@ namespace SelraBex.Shion.Extencibility
             string command = _Command;
             // Matches "$$?=(name)". The name is taken lazily, so it ends at the first closing
             // parenthesis.
-            Regex str = new Regex(@"([\$]{2})\?\=\((?<name>.*?)\)");
-            MatchCollection matches = str.Matches(command);
-            foreach (Match var in matches)
+            Regex placeholder = new Regex(@"([\$]{2})\?\=\((?<name>.*?)\)");
+            MatchCollection matches = placeholder.Matches(command);
+            foreach (Match match in matches)
             {
-                using GetDialog gd = new GetDialog(var.Groups["name"].ToString());
+                using GetDialog gd = new GetDialog(match.Groups["name"].ToString());
                 if (gd.ShowDialog() == DialogResult.OK)
                 {
                     // Replace swaps every copy of this placeholder text, not just the current
                     // match.
-                    command = command.Replace("$$?=(" + var.Groups["name"].ToString() + ")", gd.Answer);
+                    command = command.Replace("$$?=(" + match.Groups["name"].ToString() + ")", gd.Answer);
                 }
                 else
                 {

@@ -15,7 +15,7 @@ namespace SelraBex.Shion.Extencibility
         {
         }
 
-        int i = 0;
+        int runs = 0;
 
         public ShionTimer(ExtencibilityManager e, string command, int times, int milliseconds, string server) {
             em = e;
@@ -31,9 +31,9 @@ namespace SelraBex.Shion.Extencibility
         public void ShionTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e) {
             // A count of zero means repeat forever. Otherwise the tick after the last run stops
             // and disposes the timer without running anything.
-            if (i < Times || Times == 0) { 
+            if (runs < Times || Times == 0) { 
             Executer.Execute(em, Command, _Server);
-            i++;
+            runs++;
             } else {
                 Stop();
                 Dispose();
