@@ -152,26 +152,26 @@ namespace Shion.Lua
     {
         public void Execute(IrcEventArgs e, ExtencibilityManager em)
         {
-            foreach (KeyValuePair<string, string> p in Plugin.engine.LuaScripts)
+            foreach (KeyValuePair<string, string> script in Plugin.engine.LuaScripts)
             {
 
-                foreach (KeyValuePair<string, string> k in Plugin.engine.On.ToList())
+                foreach (KeyValuePair<string, string> hook in Plugin.engine.On.ToList())
                 {
-                    string[] loc = k.Key.Split(':');
+                    string[] parts = hook.Key.Split(':');
                     // A hook key has the form "KIND:pattern", for example "RAW:^37[256]$". A key
-                    // without a colon makes loc[1] throw.
-                    if (loc[0] == "RAW")
+                    // without a colon makes parts[1] throw.
+                    if (parts[0] == "RAW")
                     {
                         // The reply code is matched as its decimal text, so a pattern like "^1$"
                         // matches code 001.
-                        if (Regex.IsMatch(Convert.ToInt32(e.Data.ReplyCode).ToString(), loc[1]))
+                        if (Regex.IsMatch(Convert.ToInt32(e.Data.ReplyCode).ToString(), parts[1]))
                         {
                             // Every hook runs once per loaded script, in a fresh interpreter: the
                             // whole script text is re-run, then the hook function is called where
                             // that script defines it. Code at a script's top level runs again
                             // each time.
                             using (LuaInterface.Lua lua = Plugin.engine.TheLuaHook.GetLuaEngine(null))
-                                lua.DoString(p.Value + Environment.NewLine + "if " + k.Value + " then " + k.Value + "() end");
+                                lua.DoString(script.Value + Environment.NewLine + "if " + hook.Value + " then " + hook.Value + "() end");
                         }
                     }
                 }
@@ -182,20 +182,20 @@ namespace Shion.Lua
             // The second token of the raw line is the command, so a line with fewer tokens throws.
             if (ea.Data.RawMessageArray[1] == "PRIVMSG")
             {
-                foreach (KeyValuePair<string, string> p in Plugin.engine.LuaScripts)
+                foreach (KeyValuePair<string, string> script in Plugin.engine.LuaScripts)
                 {
 
-                    foreach (KeyValuePair<string, string> k in Plugin.engine.On.ToList())
+                    foreach (KeyValuePair<string, string> hook in Plugin.engine.On.ToList())
                     {
-                        string[] loc = k.Key.Split(':');
-                        if (loc[0] == "TEXT")
+                        string[] parts = hook.Key.Split(':');
+                        if (parts[0] == "TEXT")
                         {
-                            if (Regex.IsMatch(ea.Data.Message, loc[1]))
+                            if (Regex.IsMatch(ea.Data.Message, parts[1]))
                             {
                                 // The alias variables become Lua globals, but only for message and
                                 // notice hooks. Raw hooks get no variables.
                                 using (LuaInterface.Lua lua = Plugin.engine.TheLuaHook.GetLuaEngine(vars))
-                                    lua.DoString(p.Value + Environment.NewLine + "if " + k.Value + " then " + k.Value + "() end");
+                                    lua.DoString(script.Value + Environment.NewLine + "if " + hook.Value + " then " + hook.Value + "() end");
                             }
                         }
                     }
@@ -203,18 +203,18 @@ namespace Shion.Lua
             }
             else if (ea.Data.RawMessageArray[1] == "NOTICE")
             {
-                foreach (KeyValuePair<string, string> p in Plugin.engine.LuaScripts)
+                foreach (KeyValuePair<string, string> script in Plugin.engine.LuaScripts)
                 {
 
-                    foreach (KeyValuePair<string, string> k in Plugin.engine.On.ToList())
+                    foreach (KeyValuePair<string, string> hook in Plugin.engine.On.ToList())
                     {
-                        string[] loc = k.Key.Split(':');
-                        if (loc[0] == "NOTICE")
+                        string[] parts = hook.Key.Split(':');
+                        if (parts[0] == "NOTICE")
                         {
-                            if (Regex.IsMatch(ea.Data.Message, loc[1]))
+                            if (Regex.IsMatch(ea.Data.Message, parts[1]))
                             {
                                 using (LuaInterface.Lua lua = Plugin.engine.TheLuaHook.GetLuaEngine(vars))
-                                    lua.DoString(p.Value + Environment.NewLine + "if " + k.Value + " then " + k.Value + "() end");
+                                    lua.DoString(script.Value + Environment.NewLine + "if " + hook.Value + " then " + hook.Value + "() end");
                             }
                         }
                     }
