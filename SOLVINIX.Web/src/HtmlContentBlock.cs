@@ -59,7 +59,7 @@ namespace SOLVINIX.Web
         /// </summary>
         /// <param name="headTag">The open tag of the head.</param>
         public HtmlContentBlock(HtmlContentHeadTag headTag) 
-            : base(string.Empty, (string)headTag.TagName, headTag.Attributes ?? new HtmlAttributeCollection(), headTag.IsClosed)
+            : base(string.Empty, headTag.TagName, headTag.Attributes ?? new HtmlAttributeCollection(), headTag.IsClosed)
         {
             // A block cannot serve as a head tag, because its ToString is the whole block rather
             // than the tag text.

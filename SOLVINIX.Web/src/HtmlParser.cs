@@ -221,7 +221,7 @@ namespace SOLVINIX.Web
             // A missing or blank language means javascript. The check below is a case-insensitive
             // prefix match, so "JavaScript1.2" passes; any other language throws.
             if (language == null || language.Trim() == string.Empty) language = "javascript";
-            else language = language.Trim().ToString();
+            else language = language.Trim();
 
             IHtmlParser jscriptParser = null;
 

@@ -9,7 +9,7 @@ namespace Shion.BasicChannelAdminCommands
     {
         public void Load(ExtencibilityManager e)
         {
-            BasicChannelAdminCommands ch = new BasicChannelAdminCommands(e);
+            new BasicChannelAdminCommands(e);
         }
     }
 
