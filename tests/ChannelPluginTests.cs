@@ -7,7 +7,7 @@ using Xunit;
 namespace Shion.Tests
 {
     /// <summary>
-    /// P1 GarraNix and P2 BasicChannelAdminCommands, loaded as /load does and clicked on the nick
+    /// GarraNix and BasicChannelAdminCommands, loaded as /load does and clicked on the nick
     /// menu. The entries that ask with GetDialog (Kick (Why), Ban/Kick (Why), Silence User - Custom
     /// Time, Enter Custom Reason) are not automated.
     /// </summary>

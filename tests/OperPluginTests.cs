@@ -8,7 +8,7 @@ using Xunit;
 namespace Shion.Tests
 {
     /// <summary>
-    /// P5 through the plug-in loaded from bin/plugins. Entries that open a GetDialog or the Stats
+    /// The Oper plug-in, loaded from bin/plugins. Entries that open a GetDialog or the Stats
     /// window are left out here (run by hand under Xvfb with xdotool).
     /// </summary>
     public class OperPluginTests

@@ -6,7 +6,8 @@ using Xunit;
 namespace Shion.Tests
 {
     /// <summary>
-    /// W1 through W4 of SOLVINIX.Web, through HtmlParser and HtmlContentBlock, and the rules they rest on.
+    /// SOLVINIX.Web's fetching, moving, grabbing and finding, through HtmlParser and HtmlContentBlock,
+    /// and the rules they rest on.
     /// </summary>
     public class SOLVINIXWebTests
     {
@@ -18,7 +19,7 @@ namespace Shion.Tests
         }
 
         [Fact]
-        public void W1FetchesTextOpenCloseAndSelfClosedTagsAndAScriptBodyAsOneText()
+        public void FetchesTextOpenCloseAndSelfClosedTagsAndAScriptBodyAsOneText()
         {
             var parser = new HtmlParser("Hi <A HREF='x y' id=b checked>link</a><br/><script>if (a<b) f();</script>");
             var contents = new List<HtmlContent>();
@@ -33,7 +34,7 @@ namespace Shion.Tests
         }
 
         [Fact]
-        public void W2MovesToTheNextHeadTagOrToOneNamedInAnyCase()
+        public void MovesToTheNextHeadTagOrToOneNamedInAnyCase()
         {
             var parser = new HtmlParser("text</x><html>a<DIV class=one>b</DIV><div class=two>");
 
@@ -50,7 +51,7 @@ namespace Shion.Tests
         }
 
         [Fact]
-        public void W3GrabsAHeadTagsBlockWithItsNestedBlocks()
+        public void GrabsAHeadTagsBlockWithItsNestedBlocks()
         {
             const string ul = "<ul id=l><li>a<br/></li><li>b</li></ul>";
             var parser = new HtmlParser("<body>" + ul + "<p>");
@@ -69,7 +70,7 @@ namespace Shion.Tests
         }
 
         [Fact]
-        public void W4FindsTagsInABlockByIndexPathAndWholeTextGivesBackTheSource()
+        public void FindsTagsInABlockByIndexPathAndWholeTextGivesBackTheSource()
         {
             const string html = "<r><a id=1><b></b><A id=2>x</A></a><c><a id=3></a></c></r>";
             bool hasMatch;
