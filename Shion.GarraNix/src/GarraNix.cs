@@ -148,14 +148,14 @@ namespace Shion.GarraNix
         private void CustomKick_Click(object sender, EventArgs e)
         {
                 // The reason is asked for once and used for every selected nick.
-                using GetDialog Kick = new GetDialog("Enter the reason for the kick:");
-                if (Kick.ShowDialog() == DialogResult.OK)
+                using GetDialog reason = new GetDialog("Enter the reason for the kick:");
+                if (reason.ShowDialog() == DialogResult.OK)
                 {
                     // If nothing is selected, the loop does nothing. Each selected nick gets its
                     // own KICK with the same reason.
-                    foreach (ListViewItem People in em.NickListView.SelectedItems)
+                    foreach (ListViewItem nick in em.NickListView.SelectedItems)
                     {
-                        em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, Kick.Answer);
+                        em.Clients[em.activeServer].RfcKick(em.activeChannel, nick.Text, reason.Answer);
                     }
                 }
         }
@@ -163,15 +163,15 @@ namespace Shion.GarraNix
         private void CustomBan_Click(object sender, EventArgs e)
         {
             // The same reason is used for every selected nick, followed by the appeal text.
-            using GetDialog Ban = new GetDialog("Enter the reason for the ban:");
-            if (Ban.ShowDialog() == DialogResult.OK)
+            using GetDialog reason = new GetDialog("Enter the reason for the ban:");
+            if (reason.ShowDialog() == DialogResult.OK)
             {
                 // For each nick, the ban is set first and then the reason is sent privately to
                 // that nick, not to the channel.
-                foreach (ListViewItem People in em.NickListView.SelectedItems)
+                foreach (ListViewItem nick in em.NickListView.SelectedItems)
                 {
-                    em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
-                    em.Clients[em.activeServer].SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + Ban.Answer + " " + appeal);
+                    em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, nick.Text, 2));
+                    em.Clients[em.activeServer].SendMessage(SendType.Message, nick.Text, "You are currently being banned for: " + reason.Answer + " " + appeal);
                 }
             }
         }
@@ -182,55 +182,55 @@ namespace Shion.GarraNix
         /// </summary>
         private void PersonalAttackBan_Click(object sender, EventArgs e)
         {
-            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            foreach (ListViewItem nick in em.NickListView.SelectedItems)
             {
-                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
-                em.Clients[em.activeServer].SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + attack + " " + appeal);
+                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, nick.Text, 2));
+                em.Clients[em.activeServer].SendMessage(SendType.Message, nick.Text, "You are currently being banned for: " + attack + " " + appeal);
             }
         }
 
         private void BadLanguageBan_Click(object sender, EventArgs e)
         {
-            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            foreach (ListViewItem nick in em.NickListView.SelectedItems)
             {
-                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
-                em.Clients[em.activeServer].SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + language + " " + appeal);
+                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, nick.Text, 2));
+                em.Clients[em.activeServer].SendMessage(SendType.Message, nick.Text, "You are currently being banned for: " + language + " " + appeal);
             }
         }
 
         private void NoSpamBan_Click(object sender, EventArgs e)
         {
-            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            foreach (ListViewItem nick in em.NickListView.SelectedItems)
             {
-                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
-                em.Clients[em.activeServer].SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + noSpam + " " + appeal);
+                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, nick.Text, 2));
+                em.Clients[em.activeServer].SendMessage(SendType.Message, nick.Text, "You are currently being banned for: " + noSpam + " " + appeal);
             }
         }
 
         private void HateSpeechBan_Click(object sender, EventArgs e)
         {
-            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            foreach (ListViewItem nick in em.NickListView.SelectedItems)
             {
-                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
-                em.Clients[em.activeServer].SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + nohatespeech + " " + appeal);
+                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, nick.Text, 2));
+                em.Clients[em.activeServer].SendMessage(SendType.Message, nick.Text, "You are currently being banned for: " + nohatespeech + " " + appeal);
             }
         }
 
         private void FloodingBan_Click(object sender, EventArgs e)
         {
-            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            foreach (ListViewItem nick in em.NickListView.SelectedItems)
             {
-                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
-                em.Clients[em.activeServer].SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + floodingislame + " " + appeal);
+                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, nick.Text, 2));
+                em.Clients[em.activeServer].SendMessage(SendType.Message, nick.Text, "You are currently being banned for: " + floodingislame + " " + appeal);
             }
         }
 
         private void BadAttitudeBan_Click(object sender, EventArgs e)
         {
-            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            foreach (ListViewItem nick in em.NickListView.SelectedItems)
             {
-                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, People.Text, 2));
-                em.Clients[em.activeServer].SendMessage(SendType.Message, People.Text, "You are currently being banned for: " + badAttitude + " " + appeal);
+                em.Clients[em.activeServer].Ban(em.activeChannel, em.Address(em.activeServer, nick.Text, 2));
+                em.Clients[em.activeServer].SendMessage(SendType.Message, nick.Text, "You are currently being banned for: " + badAttitude + " " + appeal);
             }
         }
 
@@ -240,82 +240,82 @@ namespace Shion.GarraNix
         /// </summary>
         private void PersonalAttacksKick_Click(object sender, EventArgs e)
         {
-            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            foreach (ListViewItem nick in em.NickListView.SelectedItems)
             {
-                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, attack);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, nick.Text, attack);
             }
         }
 
         private void BadLanguageKick_Click(object sender, EventArgs e)
         {
-            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            foreach (ListViewItem nick in em.NickListView.SelectedItems)
             {
-                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, language);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, nick.Text, language);
             }
         }
 
         private void BadNickKick_Click(object sender, EventArgs e)
         {
-            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            foreach (ListViewItem nick in em.NickListView.SelectedItems)
             {
-                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, badNick);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, nick.Text, badNick);
             }
         }
 
         private void NoSpamKick_Click(object sender, EventArgs e)
         {
-            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            foreach (ListViewItem nick in em.NickListView.SelectedItems)
             {
-                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, noSpam);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, nick.Text, noSpam);
             }
         }
 
         private void GeneralKick_Click(object sender, EventArgs e)
         {
-            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            foreach (ListViewItem nick in em.NickListView.SelectedItems)
             {
-                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, nick.Text);
             }
         }
 
         private void NoPmsKick_Click(object sender, EventArgs e)
         {
-            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            foreach (ListViewItem nick in em.NickListView.SelectedItems)
             {
-                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, nopms);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, nick.Text, nopms);
             }
         }
 
         private void HateSpeechKick_Click(object sender, EventArgs e)
         {
-            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            foreach (ListViewItem nick in em.NickListView.SelectedItems)
             {
-                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, nohatespeech);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, nick.Text, nohatespeech);
             }
         }
 
         private void FloodingKick_Click(object sender, EventArgs e)
         {
-            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            foreach (ListViewItem nick in em.NickListView.SelectedItems)
             {
-                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, floodingislame);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, nick.Text, floodingislame);
             }
         }
 
         private void BadAttitudeKick_Click(object sender, EventArgs e)
         {
-            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            foreach (ListViewItem nick in em.NickListView.SelectedItems)
             {
-                em.Clients[em.activeServer].RfcKick(em.activeChannel, People.Text, badAttitude);
+                em.Clients[em.activeServer].RfcKick(em.activeChannel, nick.Text, badAttitude);
             }
         }
 
         private void SilenceCustom_Click(object sender, EventArgs e)
         {
             // The silence text names 15 minutes, so a custom time sends no text.
-            using GetDialog Minutes = new GetDialog("Enter the number of minutes to silence for:");
+            using GetDialog time = new GetDialog("Enter the number of minutes to silence for:");
             int minutes;
-            if (Minutes.ShowDialog() == DialogResult.OK && int.TryParse(Minutes.Answer, out minutes))
+            if (time.ShowDialog() == DialogResult.OK && int.TryParse(time.Answer, out minutes))
             {
                 Silence(minutes, null);
             }
@@ -332,12 +332,12 @@ namespace Shion.GarraNix
         /// </summary>
         private void Silence(int minutes, string text)
         {
-            foreach (ListViewItem People in em.NickListView.SelectedItems)
+            foreach (ListViewItem nick in em.NickListView.SelectedItems)
             {
-                string mask = em.Address(em.activeServer, People.Text, 2);
+                string mask = em.Address(em.activeServer, nick.Text, 2);
                 em.Clients[em.activeServer].Ban(em.activeChannel, mask);
                 if (text != null)
-                    em.Clients[em.activeServer].SendMessage(SendType.Message, People.Text, text);
+                    em.Clients[em.activeServer].SendMessage(SendType.Message, nick.Text, text);
                 new ShionTimer(em, "/mode " + em.activeChannel + " -b " + mask, 1, minutes * 60000);
             }
         }
