@@ -258,7 +258,7 @@ namespace SOLVINIX.Web
                         // example, stack [html, body, div, p] with "</div>" becomes [html, body].
                         // A name not on the stack leaves it unchanged.
                         int pos = tagStack.LastIndexOf(closeTag.TagName);
-                        if (pos != -1)
+                        if (pos != HtmlTagStack.NPos)
                             tagStack.RemoveFrom(pos);
                     }
                 }
